@@ -1,0 +1,12 @@
+public enum ChoiceDifficulty
+{
+	Normal,
+	AlwaysSuccess,
+	ExtremelyEasy,
+	VeryEasy,
+	Easy,
+	Hard,
+	VeryHard,
+	ExtremelyHard,
+	Impossible
+}

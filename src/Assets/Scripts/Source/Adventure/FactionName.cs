@@ -1,0 +1,11 @@
+public enum FactionName
+{
+	Elderwise,
+	JulianPatriots,
+	ThunderUnion,
+	SpacePirates,
+	ChantarelloFamily,
+	MorelloFamily,
+	SvartAlfar,
+	Count
+}

@@ -1,0 +1,9 @@
+public enum GameOverReason
+{
+	NoReason,
+	NoFuel,
+	CaptainDead,
+	ShipDestroyed,
+	Retirement,
+	Count
+}

@@ -1,0 +1,6 @@
+public enum HealthStatus
+{
+	Healthy,
+	Wounded,
+	Dead
+}

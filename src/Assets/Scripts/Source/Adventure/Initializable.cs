@@ -1,0 +1,4 @@
+public interface Initializable
+{
+	void Init();
+}

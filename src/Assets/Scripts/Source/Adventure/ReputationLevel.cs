@@ -1,0 +1,6 @@
+public enum ReputationLevel
+{
+	Low,
+	Medium,
+	High
+}

@@ -1,0 +1,11 @@
+public enum Sector
+{
+	NoSector,
+	Balderossa,
+	JulianStar,
+	AtlantIce,
+	NilsPoint,
+	OmegaOutpost,
+	FarRim,
+	Count
+}

@@ -1,0 +1,19 @@
+public enum Skill
+{
+	Knowledge,
+	Diplomacy,
+	Gunfight,
+	Fistfight,
+	Healing,
+	Piloting,
+	ShipProtection,
+	Gunnery,
+	Mechanics,
+	Technology,
+	Business,
+	Perception,
+	Vigor,
+	Athletics,
+	Guile,
+	Count
+}

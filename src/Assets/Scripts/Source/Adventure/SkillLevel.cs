@@ -1,0 +1,8 @@
+public enum SkillLevel
+{
+	Neutral,
+	Good,
+	Amazing,
+	Bad,
+	Lousy
+}

@@ -1,0 +1,11 @@
+public enum SkillState
+{
+	All,
+	AllNoShip,
+	ShipOnly,
+	CaptainOnly,
+	CrewOnly,
+	MainCharacterOnly,
+	LeftCharacterOnly,
+	RightCharacterOnly
+}

@@ -1,0 +1,38 @@
+namespace Achievements
+{
+	public enum Type
+	{
+		NoType,
+		CompleteTutorial,
+		RecruitAllTraits,
+		OwnAllShips,
+		FullCrew,
+		QuitAhead,
+		ExploreGalaxy,
+		ExperienceOne,
+		ExperienceTwo,
+		ExperienceThree,
+		ExperienceFour,
+		ExperienceFive,
+		SupportOne,
+		SupportTwo,
+		SupportThree,
+		TakeAWound,
+		DieAllWays,
+		HealSameRepeat,
+		RepairShipRepeat,
+		NuggetsHaveOne,
+		NuggetsGatherOne,
+		NuggetsGatherTwo,
+		NuggetsGatherThree,
+		NuggetsGatherFour,
+		QuestCompleteMain,
+		QuestCompleteMushroom,
+		QuestCompleteScrappers,
+		QuestCompleteAssassin,
+		QuestCompleteChantarello,
+		QuestCompleteMorello,
+		AllDone,
+		Count
+	}
+}

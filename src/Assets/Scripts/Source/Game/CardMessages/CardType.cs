@@ -1,0 +1,9 @@
+namespace CardMessages
+{
+	public enum CardType
+	{
+		SimpleMessage,
+		Effect,
+		Situation
+	}
+}

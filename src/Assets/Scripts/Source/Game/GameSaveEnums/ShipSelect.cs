@@ -1,0 +1,8 @@
+namespace GameSave
+{
+	public enum ShipSelect
+	{
+		None,
+		PlayerShip
+	}
+}

@@ -1,0 +1,10 @@
+namespace Localization
+{
+	public enum Language
+	{
+		English,
+		Swedish,
+		German,
+		Count
+	}
+}

@@ -1,0 +1,10 @@
+public enum FjordColor
+{
+	LightYellow,
+	LightBlue,
+	BadRed,
+	GoodGreen,
+	LightGrey,
+	ButtonFadedYellow,
+	HealthMeterBackground
+}

@@ -1,0 +1,26 @@
+using System;
+
+namespace Achievements
+{
+	[Serializable]
+	public class AchievementExperienceFour : Achievement
+	{
+		public override Type type { get { return Type.ExperienceFour; } }
+		public override string title { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPERIENCE_FOUR_TITLE); } }
+		protected override string GetDescription { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPERIENCE_TWOPLUS_DESCRIPTION_1) + maxProgress + LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPERIENCE_TWOPLUS_DESCRIPTION_2); } }
+		public override string rewardText { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPERIENCE_FOUR_REWARD); } }
+		public override int maxProgress {get {return 30;}}
+		public static AchievementExperienceFour instance { get { return (AchievementExperienceFour)AchievementManager.instance.GetAchievementOfType(Achievement.Type.ExperienceFour); } }
+		public override string GetExtraInfo { get { return base.GetExtraInfo + " " + LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPERIENCE_RETIRENOTCOUNTED); } }
+
+		public override void UnlockReward(bool showWindow)
+		{
+			MessageProgression.instance.RewardSuccessChance(0.02f);
+			
+			if (showWindow)
+			{
+				AchievementsRewardWindow.instance.ShowAchievementRewardGranted(this, null, default);
+			}
+		}
+	}
+}

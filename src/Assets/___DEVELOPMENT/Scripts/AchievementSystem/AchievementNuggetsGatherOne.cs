@@ -1,0 +1,40 @@
+using System;
+
+namespace Achievements
+{
+	[Serializable]
+	public class AchievementNuggetsGatherOne : Achievement
+	{
+		public override Type type { get { return Type.NuggetsGatherOne; } }
+		public override string title { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_GATHERNUGGETS_ONE_TITLE); } }
+		protected override string GetDescription { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_GATHERNUGGETS_ONEPLUS_DESCRIPTION_1) + maxProgress + LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_GATHERNUGGETS_ONEPLUS_DESCRIPTION_2); } }
+		public override string rewardText { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_GATHERNUGGETS_ONE_REWARD); } }
+		public override int maxProgress {get {return 100;}}
+		
+		public void AddNuggets(int count)
+		{
+			if (completed)
+				return;
+			
+			AddProgress(count);
+			
+			if (completed)
+			{
+				AchievementManager.instance.AddTypeToShow(type);
+			}
+		}
+		
+		public static AchievementNuggetsGatherOne instance { get { return (AchievementNuggetsGatherOne)AchievementManager.instance.GetAchievementOfType(Type.NuggetsGatherOne); } }
+		public override string GetExtraInfo {get {return base.GetExtraInfo + LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_PROGRESSCARRYOVER);}}
+
+		public override void UnlockReward(bool showWindow)
+		{
+			MessageProgression.instance.RewardStartNuggets(3);
+
+			if (showWindow)
+			{
+				AchievementsRewardWindow.instance.ShowAchievementRewardGranted(this, null, default);
+			}
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Helper class for validating Requirements.
+/// </summary>
+public class Requirements
+{
+	/// <summary>
+	/// Validate the Requirements with the following player state
+	/// </summary>
+	public static bool RequirementMet(Requirement requirement, PlayerState state)
+	{
+		switch(requirement)
+		{
+		case Requirement.Health:
+			return state.CanAnyCharacterBeHealed;
+		}
+
+		return false;
+	}
+}
