@@ -1,8 +1,6 @@
-using Helpers;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using Common;
 
 public class Ailment {
     public enum AilmentType {
@@ -355,7 +353,7 @@ public class Ailment {
         } else if (category == AilmentCategory.CutThroat) {
             return AilmentType.CutThroat;
         }
-        List<AilmentType> possibleTypes = Common.Utilities.ListPool<AilmentType>.instance.Borrow();
+        List<AilmentType> possibleTypes = Utilities.ListPool<AilmentType>.instance.Borrow();
         AilmentType[] allTypes = GetAilmentArrayByCategory(category);
         for (int i = 0; i < allTypes.Length; i++) {
             AilmentType currType = allTypes[i];
@@ -374,7 +372,7 @@ public class Ailment {
             }
         }
         AilmentType result = possibleTypes.Count > 0 ? possibleTypes[UnityEngine.Random.Range(0, possibleTypes.Count)] : AilmentType.None;
-        Common.Utilities.ListPool<AilmentType>.instance.Return(possibleTypes);
+        Utilities.ListPool<AilmentType>.instance.Return(possibleTypes);
         return result;
     }
 

@@ -50,7 +50,7 @@ namespace Achievements
 				for ( int i = 0; i < 31; i++ ) //skip NOTSET and AllDone
 				{
 					Type type = ( Type ) i;
-					if ( type == Type.NOTSET || type == Type.AllDone ) continue;
+					if ( type == Type.NoType || type == Type.AllDone ) continue;
 
 					sb.Append( System.Environment.NewLine );
 					if ( achievementsComplete.Contains( type ) )

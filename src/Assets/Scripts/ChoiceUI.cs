@@ -269,7 +269,7 @@ public class ChoiceUI : MonoBehaviour
 
 	private void SetDifficulty(ChoiceDifficulty difficulty)
 	{
-		if(AppSettings.data.roleplayMode || difficulty == ChoiceDifficulty.NoChallenge || difficulty == ChoiceDifficulty.AlwaysSuccess)
+		if(AppSettings.data.roleplayMode || difficulty == ChoiceDifficulty.AlwaysSuccess)
 		{
 			HideDifficulty();
 		}

@@ -119,7 +119,7 @@ public class PotentialSituation{
     public List<FactionRequirement> factionRequirements = new List<FactionRequirement>();
 
     //Faction effects
-    [XmlElement("affectedFactions")]
+    [XmlArray("affectedFactions")]
     [XmlArrayItem("faction")]
     public List<FactionName> affectedFactions = new List<FactionName>();
 
@@ -645,12 +645,12 @@ public class PotentialSituation{
                     break;
                 case SituationRequirement.ShipDamaged:
                     //If player doesn't have damaged ship
-                    if (state.ship.GetCondition() == ShipCondition.Good)
+                    if (state.ship.GetCondition() == Ship.Condition.Good)
                         return false;
                     break;
                 case SituationRequirement.ShipNotDamaged:
                     //Not if ship is damaged
-                    if (state.ship.GetCondition() != ShipCondition.Good)
+                    if (state.ship.GetCondition() != Ship.Condition.Good)
                         return false;
                     break;
                 case SituationRequirement.TravelUnlocked:

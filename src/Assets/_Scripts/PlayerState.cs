@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UpgradeEffects;
 using AdventureEffects;
 using Localization;
 using Achievements;

@@ -280,7 +280,7 @@ public class MainMessageUI : MonoBehaviour
                 shipObject.SetActive( true );
                 AdventureEffects.AdventureEffectShipDamaged damEffect = (AdventureEffects.AdventureEffectShipDamaged)effect;
                 Ship damagedShip = damEffect.ship;  //In the effect already has the part selected
-                Ship.ShipPart damShipPart = damagedShip.GetRandomPartByDamaged(); //But we need to say to the effect what ship part is damaged, as is parameterized in text text
+                Ship.ShipPart damShipPart = damagedShip.GetRandomPartByDamaged(false); //But we need to say to the effect what ship part is damaged, as is parameterized in text text
                 damEffect.SetShipPart( damShipPart );
                 shipText.text = damagedShip.name + "'s " + Ship.GetShipPartToString( damShipPart ) + LocalizationUtility.GetValueByKey( "MAIN_MESSAGE_SHIPDAMAGED" );
                 shipImage.sprite = ShipYard.instance.GetSpriteByShipModel( damEffect.ship.model );
@@ -290,7 +290,7 @@ public class MainMessageUI : MonoBehaviour
                 shipObject.SetActive( true );
                 AdventureEffects.AdventureEffectShipRepaired repEffect = (AdventureEffects.AdventureEffectShipRepaired)effect;
                 Ship repairedShip = repEffect.ship;  //In the effect already has the part selected
-                Ship.ShipPart repShipPart = repairedShip.GetRandomPartByDamaged(healthy: true);
+                Ship.ShipPart repShipPart = repairedShip.GetRandomPartByDamaged(damaged: true);
                 repEffect.SetShipPart( repShipPart );  //It will add the reference to apply the limit correctly
                 shipText.text = repairedShip.name + "'s " + Ship.GetShipPartToString( repShipPart ) + LocalizationUtility.GetValueByKey( "MAIN_MESSAGE_SHIPREPAIRED" );
                 shipImage.sprite = ShipYard.instance.GetSpriteByShipModel( repEffect.ship.model );
@@ -334,7 +334,7 @@ public class MainMessageUI : MonoBehaviour
                 factionObject.SetActive( true );
                 AdventureEffects.AdventureEffectFactionStandingScore scoreRepEffect = ( AdventureEffects.AdventureEffectFactionStandingScore )effect;
                 bool positive = scoreRepEffect.positive;//Change in score will change the sprite only when other level is jumped as score... so is the note sprite
-                factionImage.sprite = scoreRepEffect.faction.GetSpriteByStanding( positive ? Faction.StandingLevel.Pleased : Faction.StandingLevel.Unhappy );//Force sprite to change
+                factionImage.sprite = scoreRepEffect.faction.GetSpriteByStanding( positive ? Faction.StandingLevel.Friendly : Faction.StandingLevel.Unfriendly );//Force sprite to change
                 factionText.text = LocalizationUtility.GetValueByKey( "MAIN_MESSAGE_FACTION_STANDINGSCORE_1" ) + (positive ? LocalizationUtility.GetValueByKey( "MAIN_MESSAGE_FACTION_STANDINGSCORE_PLEASED" ) : LocalizationUtility.GetValueByKey( "MAIN_MESSAGE_FACTION_STANDINGSCORE_ANGERED" ))
                     + GameUtilities.FactionNameToString( scoreRepEffect.faction.factionName );
                 factionExtraImage.gameObject.SetActive( true );
@@ -358,7 +358,7 @@ public class MainMessageUI : MonoBehaviour
                 factionObject.SetActive( true );
                 AdventureEffects.AdventureEffectFactionHealthChange healthRepEffect = ( AdventureEffects.AdventureEffectFactionHealthChange )effect;
                 positive = healthRepEffect.healthChange > 0;
-                factionImage.sprite = healthRepEffect.faction.GetSpriteByStanding( positive ? Faction.StandingLevel.Pleased : Faction.StandingLevel.Unhappy ); //Force sprite to change 
+                factionImage.sprite = healthRepEffect.faction.GetSpriteByStanding( positive ? Faction.StandingLevel.Friendly : Faction.StandingLevel.Unfriendly ); //Force sprite to change 
                 factionText.text = GameUtilities.FactionNameToString( healthRepEffect.faction.factionName ) 
                     + ( positive ? LocalizationUtility.GetValueByKey( "MAIN_MESSAGE_FACTION_STANDINGHEALTH_STRONGER" ) : LocalizationUtility.GetValueByKey( "MAIN_MESSAGE_FACTION_STANDINGHEALTH_WEAKER" ) );//Change in health only change regarding other health limit, score doesn't apply
                 factionExtraImage.gameObject.SetActive( true );

@@ -32,12 +32,12 @@ public class FactionDetailsUI : MonoBehaviour {
         Faction.StandingLevel standingLevel = faction.currentStanding;
         Sector sector = faction.GetHomeSector;
         bool isGoodStanding = standingLevel == Faction.StandingLevel.Trusted || standingLevel == Faction.StandingLevel.Friendly;
-        bool isBadStanding = standingLevel == Faction.StandingLevel.Hostile || standingLevel == Faction.StandingLevel.Unfriendly;
+        bool isBadStanding = standingLevel == Faction.StandingLevel.Hated || standingLevel == Faction.StandingLevel.Unfriendly;
 
         //primary
         name.text = GameUtilities.FactionNameToString(faction.factionName);
         portrait.sprite = faction.CurrentStandingSprite;
-        homeSector.text = (sector == Sector.None) ? LocalizationUtility.GetValueByKey("SECTOR_UNKNOWN") : GameUtilities.GalaxySectorToString(sector);
+        homeSector.text = (sector == Sector.NoSector) ? LocalizationUtility.GetValueByKey("SECTOR_UNKNOWN") : GameUtilities.GalaxySectorToString(sector);
 
         //secondary
         likedState.text = LocalizationUtility.GetValueByKey(string.Format("DETAILS_REPUTATION_{0}", standingLevel.ToString().ToUpper()));

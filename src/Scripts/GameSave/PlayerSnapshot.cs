@@ -76,7 +76,7 @@ namespace GameSave
             {
                 playerState.DiscoverTravel();
             }
-            if (plannedSector != Sector.None)
+            if (plannedSector != Sector.NoSector)
             {
                 playerState.OrderTravelToSector(plannedSector);
             }

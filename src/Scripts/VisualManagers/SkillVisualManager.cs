@@ -75,11 +75,11 @@ public class SkillVisualManager : MonoBehaviour {
         if (value > 0)
         {
             
-            return value == 1 ? SkillLevel.One : SkillLevel.Two;
+            return value == 1 ? SkillLevel.Good : SkillLevel.Amazing;
         }
         else
         {
-            return value == -1 ? SkillLevel.MinusOne : SkillLevel.MinusTwo;
+            return value == -1 ? SkillLevel.Bad : SkillLevel.Lousy;
         }
     }
 

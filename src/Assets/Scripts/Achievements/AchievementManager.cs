@@ -66,7 +66,7 @@ public class AchievementManager : MonoBehaviour
 		for ( int i = 0; i < 31; i++ )
 		{
 			Type type = ( Type ) i;
-			if ( type == Type.NOTSET ) continue;
+			if ( type == Type.NoType ) continue;
 
 			Achievement achievement = GetAchievementOfType( type );
 			if ( achievement != null ) continue;

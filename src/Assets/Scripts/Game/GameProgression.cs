@@ -12,7 +12,7 @@ public class GameProgression : MonoBehaviour
 
     bool firstGame = true;  // when the game is first started
 
-    GameState state = GameState.BetweenGames;   // what in the game we are at
+    GameState state = GameState.NoState;   // what in the game we are at
 
     public GameState GetCurrentState { get { return state; } }
 

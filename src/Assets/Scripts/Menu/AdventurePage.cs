@@ -58,11 +58,11 @@ public class AdventurePage : MonoBehaviour
 	[SerializeField] private SectorVisualManager sectorVisualManager;
 
 	private bool runFuelMeterEffect;
-	private TopgunTimer fuelFillTimer = new TopgunTimer();
+	private IxvenixTimer fuelFillTimer = new IxvenixTimer();
 	private float fromPercent;
 	private float toPercent;
-	private TopgunTimer lightningBoltTimer = new TopgunTimer();
-	private TopgunTimer fuelTextShowTimer = new TopgunTimer();
+	private IxvenixTimer lightningBoltTimer = new IxvenixTimer();
+	private IxvenixTimer fuelTextShowTimer = new IxvenixTimer();
 
 	private bool travelButtonReady;
 	private bool reputationDirty;
@@ -73,8 +73,8 @@ public class AdventurePage : MonoBehaviour
 	{
 		playerState.OnFuelChange += OnFuelChange;
 		playerState.OnNuggetChange += OnNuggetChange;
-		starmapButtonColorSwitcher.Init();
-		starmapButtonColorSwitcher.SetToColorIndex(0);
+		starmapButtonColorSwitcher.Init(true);
+		starmapButtonColorSwitcher.SetToColorIndex(0, false);
 	}
 
 	private void OnEnable()

@@ -56,7 +56,7 @@ namespace GameSave
 
                     var effectCaptain = effect as AdventureEffects.AdventureEffectSetCaptain;
                     snapshot.characterSelect = SnapshotUtilities.GetCharacterSelection(effectCaptain.character, playerState);
-                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.NewCharacter ? CharacterSnapshot.Set(effectCaptain.character) : null;
+                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.None ? CharacterSnapshot.Set(effectCaptain.character) : null;
 
                     break;
 
@@ -64,7 +64,7 @@ namespace GameSave
 
                     var effectShip = effect as AdventureEffects.AdventureEffectSetShip;
                     snapshot.shipSelect = SnapshotUtilities.GetShipSelection(effectShip.ship, playerState);
-                    snapshot.newShip = snapshot.shipSelect == ShipSelect.NewShip ? ShipSnapshot.Set(effectShip.ship) : null;
+                    snapshot.newShip = snapshot.shipSelect == ShipSelect.None ? ShipSnapshot.Set(effectShip.ship) : null;
 
                     break;
 
@@ -88,7 +88,7 @@ namespace GameSave
 
                     var effectWound = effect as AdventureEffects.AdventureEffectApplyWound;
                     snapshot.characterSelect = SnapshotUtilities.GetCharacterSelection(effectWound.character, playerState);
-                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.NewCharacter ? CharacterSnapshot.Set(effectWound.character) : null;
+                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.None ? CharacterSnapshot.Set(effectWound.character) : null;
                     snapshot.ailmentCategory = effectWound.ailmentCategory;
 
                     break;
@@ -97,21 +97,21 @@ namespace GameSave
 
                     var effectHeal = effect as AdventureEffects.AdventureEffectHealWound;
                     snapshot.characterSelect = SnapshotUtilities.GetCharacterSelection(effectHeal.character, playerState);
-                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.NewCharacter ? CharacterSnapshot.Set(effectHeal.character) : null;
+                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.None ? CharacterSnapshot.Set(effectHeal.character) : null;
                     break;
 
                 case AdventureEffectType.AddCrew:
 
                     var effectAddCrew = effect as AdventureEffects.AdventureEffectAddCrew;
                     snapshot.characterSelect = SnapshotUtilities.GetCharacterSelection(effectAddCrew.character, playerState);
-                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.NewCharacter ? CharacterSnapshot.Set(effectAddCrew.character) : null;
+                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.None ? CharacterSnapshot.Set(effectAddCrew.character) : null;
                     break;
 
                 case AdventureEffectType.CharacterDeath:
 
                     var effectDeath = effect as AdventureEffects.AdventureEffectCharacterDeath;
                     snapshot.characterSelect = SnapshotUtilities.GetCharacterSelection(effectDeath.character, playerState);
-                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.NewCharacter ? CharacterSnapshot.Set(effectDeath.character) : null;
+                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.None ? CharacterSnapshot.Set(effectDeath.character) : null;
 
                     break;
 
@@ -119,14 +119,14 @@ namespace GameSave
 
                     var effectLeave = effect as AdventureEffects.AdventureEffectCrewLeaves;
                     snapshot.characterSelect = SnapshotUtilities.GetCharacterSelection(effectLeave.character, playerState);
-                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.NewCharacter ? CharacterSnapshot.Set(effectLeave.character) : null;
+                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.None ? CharacterSnapshot.Set(effectLeave.character) : null;
                     break;
 
                 case AdventureEffectType.CrewLayedOff:
 
                     var effectLayOff = effect as AdventureEffects.AdventureEffectCrewLayedOff;
                     snapshot.characterSelect = SnapshotUtilities.GetCharacterSelection(effectLayOff.character, playerState);
-                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.NewCharacter ? CharacterSnapshot.Set(effectLayOff.character) : null;
+                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.None ? CharacterSnapshot.Set(effectLayOff.character) : null;
                     break;
 
                 // all the effects below will have issues, but ship damage will have the biggest issues, and the safest thing to do is just damage the system completely
@@ -135,21 +135,21 @@ namespace GameSave
 
                     var effectShipDamage = effect as AdventureEffects.AdventureEffectShipDamaged;
                     snapshot.shipSelect = SnapshotUtilities.GetShipSelection(effectShipDamage.ship, playerState);
-                    snapshot.newShip = snapshot.shipSelect == ShipSelect.NewShip ? ShipSnapshot.Set(effectShipDamage.ship) : null;
+                    snapshot.newShip = snapshot.shipSelect == ShipSelect.None ? ShipSnapshot.Set(effectShipDamage.ship) : null;
                     break;
 
                 case AdventureEffectType.ShipDestroyed:
 
                     var effectShipDestroyed = effect as AdventureEffects.AdventureEffectShipDestroyed;
                     snapshot.shipSelect = SnapshotUtilities.GetShipSelection(effectShipDestroyed.ship, playerState);
-                    snapshot.newShip = snapshot.shipSelect == ShipSelect.NewShip ? ShipSnapshot.Set(effectShipDestroyed.ship) : null;
+                    snapshot.newShip = snapshot.shipSelect == ShipSelect.None ? ShipSnapshot.Set(effectShipDestroyed.ship) : null;
                     break;
 
                 case AdventureEffectType.ShipRepaired:
 
                     var effectShipRepaired = effect as AdventureEffects.AdventureEffectShipRepaired;
                     snapshot.shipSelect = SnapshotUtilities.GetShipSelection(effectShipRepaired.ship, playerState);
-                    snapshot.newShip = snapshot.shipSelect == ShipSelect.NewShip ? ShipSnapshot.Set(effectShipRepaired.ship) : null;
+                    snapshot.newShip = snapshot.shipSelect == ShipSelect.None ? ShipSnapshot.Set(effectShipRepaired.ship) : null;
                     snapshot.selectedPart = effectShipRepaired.selectedPart;
 
                     break;
@@ -158,7 +158,7 @@ namespace GameSave
 
                     var effectShipFixed = effect as AdventureEffects.AdventureEffectShipFullyRepaired;
                     snapshot.shipSelect = SnapshotUtilities.GetShipSelection(effectShipFixed.ship, playerState);
-                    snapshot.newShip = snapshot.shipSelect == ShipSelect.NewShip ? ShipSnapshot.Set(effectShipFixed.ship) : null;
+                    snapshot.newShip = snapshot.shipSelect == ShipSelect.None ? ShipSnapshot.Set(effectShipFixed.ship) : null;
                     break;
 
                 case AdventureEffectType.SectorChange:
@@ -222,7 +222,7 @@ namespace GameSave
 
                     var effectImproveMood = effect as AdventureEffects.AdventureEffectCrewImproveMood;
                     snapshot.characterSelect = SnapshotUtilities.GetCharacterSelection(effectImproveMood.character, playerState);
-                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.NewCharacter ? CharacterSnapshot.Set(effectImproveMood.character) : null;
+                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.None ? CharacterSnapshot.Set(effectImproveMood.character) : null;
 
                     break;
 
@@ -230,7 +230,7 @@ namespace GameSave
 
                     var effectWorsenMood = effect as AdventureEffects.AdventureEffectCrewWorsenMood;
                     snapshot.characterSelect = SnapshotUtilities.GetCharacterSelection(effectWorsenMood.character, playerState);
-                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.NewCharacter ? CharacterSnapshot.Set(effectWorsenMood.character) : null;
+                    snapshot.newCharacter = snapshot.characterSelect == CharacterSelect.None ? CharacterSnapshot.Set(effectWorsenMood.character) : null;
 
                     break;
 

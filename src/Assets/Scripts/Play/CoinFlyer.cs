@@ -145,7 +145,7 @@ public class CoinFlyer : MonoBehaviour
 		Vector3 fromPos;
 		Vector3 toPos;	
 		RectTransform toTransform; // Can be null.
-		public TopgunTimer timer = new TopgunTimer();
+		public IxvenixTimer timer = new IxvenixTimer();
 
 		bool wasDone = false; // To tell when it's done for the first time.
 		bool playEndSound = false; // True if the coin pour sound should be played when this coin stops.

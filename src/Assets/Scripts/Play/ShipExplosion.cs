@@ -88,6 +88,6 @@ public class ShipExplosion : MonoBehaviour
 		public Transform transform;
 		public CanvasGroupController canvasControl;
 		public MinMaxFloat minMaxScale = new MinMaxFloat(0, 1);
-		public TopgunTimer shockwaveTimer = new TopgunTimer();
+		public IxvenixTimer shockwaveTimer = new IxvenixTimer();
 	}
 }

@@ -30,7 +30,7 @@ public class UIExpandAnchor : MonoBehaviour
 	[SerializeField] bool useCurve;
 	[SerializeField] AnimationCurve curve = new AnimationCurve();
 
-	TopgunTimer timer = new TopgunTimer();
+	IxvenixTimer timer = new IxvenixTimer();
 	bool expand = true;
 
 	void Awake()

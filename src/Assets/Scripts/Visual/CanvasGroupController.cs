@@ -10,7 +10,7 @@ public class CanvasGroupController : MonoBehaviour
 	[Space(10f)]
 	public bool OnByDefault = true;
 	private bool shown;
-	private TopgunTimer fadeTimer = new TopgunTimer();
+	private IxvenixTimer fadeTimer = new IxvenixTimer();
 	private bool fadeActive;
 	private FadeState fadeState;
 

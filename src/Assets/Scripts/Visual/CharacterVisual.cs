@@ -107,7 +107,7 @@ public class CharacterVisual : MonoBehaviour
 
 	private void ActivateHealthStatus(HealthStatus status,float health)
 	{
-		if (status == HealthStatus.None)
+		if (status == HealthStatus.Healthy)
 		{
 			DeactivateHealthStatus();
 			return;

@@ -205,7 +205,7 @@ public class GameToHUD : MonoBehaviour
 			return;
 		}
 
-		if (currentState == MessageProgression.State.NoSelection)
+		if (currentState == MessageProgression.State.Center)
 		{
 			mainMessageCanvasGroup.alpha = choiceAlphaCurve.Evaluate(abs);
 
@@ -229,7 +229,7 @@ public class GameToHUD : MonoBehaviour
 			angle = -angle;
 		}
 
-		if (currentState == MessageProgression.State.NoSelection)
+		if (currentState == MessageProgression.State.Center)
 		{
 			SetSway(angle);
 		}
@@ -263,7 +263,7 @@ public class GameToHUD : MonoBehaviour
 
 		MessageProgression.State currentState = MessageProgression.instance.currentState;
 
-		if (currentState == MessageProgression.State.NoSelection)
+		if (currentState == MessageProgression.State.Center)
 		{
 			SetSway(0.0f);
 			mainMessageCanvasGroup.alpha = 1.0f;
@@ -304,11 +304,11 @@ public class GameToHUD : MonoBehaviour
 
 		switch (MessageProgression.instance.currentState)
 		{
-			case MessageProgression.State.NoSelection:
+			case MessageProgression.State.Center:
 				PlaySelectionSound(p_selected);
 				break;
-			case MessageProgression.State.ActivelySelecting:
-			case MessageProgression.State.Selected:
+			case MessageProgression.State.LeftHighlight:
+			case MessageProgression.State.RightHighlight:
 			default:
 				break;
 		}
@@ -343,11 +343,11 @@ public class GameToHUD : MonoBehaviour
 
 		switch (MessageProgression.instance.currentState)
 		{
-			case MessageProgression.State.NoSelection:
+			case MessageProgression.State.Center:
 				PlayActivationSound();
 				break;
-			case MessageProgression.State.ActivelySelecting:
-			case MessageProgression.State.Selected:
+			case MessageProgression.State.LeftHighlight:
+			case MessageProgression.State.RightHighlight:
 			default:
 				break;
 		}

@@ -1,4 +1,3 @@
-using Gameplay;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -91,7 +90,7 @@ public class QuestManager : MonoBehaviour
 	/// <returns></returns>
 	public bool IsQuestOn(string questName)
 	{
-		return IsQuestOn(questName.GetHashCode());
+		return IsQuestOn(questName.GetStableHashCode());
 	}
 
 	/// <summary>
@@ -119,7 +118,7 @@ public class QuestManager : MonoBehaviour
 	/// <returns></returns>
 	public bool IsQuestComplete(string questName)
 	{
-		return IsQuestComplete(questName.GetHashCode());
+		return IsQuestComplete(questName.GetStableHashCode());
 	}
 
 	/// <summary>

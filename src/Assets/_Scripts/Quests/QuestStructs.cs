@@ -14,7 +14,7 @@ public class QuestRequirement {
 
 	public void UpdateHash()
 	{
-		questHash = questName.GetHashCode();
+		questHash = questName.GetStableHashCode();
 	}
 
 	public override string ToString()

@@ -19,7 +19,7 @@ public class QuestSetter
 
 	public void UpdateHash()
 	{
-		questHash = questName.GetHashCode();
+		questHash = questName.GetStableHashCode();
 	}
 
 	public override string ToString ()

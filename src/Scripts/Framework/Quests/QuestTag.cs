@@ -24,7 +24,7 @@ public class QuestTag
 
 	public void UpdateHash()
 	{
-		questHash = questName.GetHashCode();
+		questHash = questName.GetStableHashCode();
 	}
 
 	public override string ToString ()

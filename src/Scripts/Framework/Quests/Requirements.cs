@@ -12,7 +12,7 @@ public class Requirements
 	{
 		switch(requirement)
 		{
-		case Requirement.Health:
+		case Requirement.AnyCharacterWounded:
 			return state.CanAnyCharacterBeHealed;
 		}
 

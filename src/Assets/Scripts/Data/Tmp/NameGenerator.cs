@@ -1,4 +1,3 @@
-using Data.Tweaks;
 using UnityEngine;
 using System.Collections.Generic;
 

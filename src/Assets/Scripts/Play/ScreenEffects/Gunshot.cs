@@ -8,7 +8,7 @@ namespace ScreenEffects
 		[SerializeField] CanvasGroupController[] bulletCanvases;
 
 		private int bulletsShown;
-		private TopgunTimer timer = new TopgunTimer();
+		private IxvenixTimer timer = new IxvenixTimer();
 
 		[SerializeField] MinMaxFloat timeBetweenBullets = new MinMaxFloat(0.1f, 0.2f);
 		[SerializeField] float fadeOutTime = 0.5f;

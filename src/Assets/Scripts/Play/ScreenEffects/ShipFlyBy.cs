@@ -15,7 +15,7 @@ namespace ScreenEffects
 
 		FlyingShip currentShip;
 		private bool running;
-		private TopgunTimer fadeOutTimer = new TopgunTimer();
+		private IxvenixTimer fadeOutTimer = new IxvenixTimer();
 
 		public bool IsDone 
 		{

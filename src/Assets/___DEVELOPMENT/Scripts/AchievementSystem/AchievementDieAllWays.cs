@@ -10,16 +10,16 @@ namespace Achievements
 	{
 		List<GameOverReason> endingsAchieved = new List<GameOverReason>();
 		
-		public override Achievement.Type type { get { return Achievement.Type.DieAllWays; } }
+		public override Type type { get { return Type.DieAllWays; } }
 		public override string title { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_DIEALLWAYS_TITLE); } }
 		protected override string GetDescription { get {return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_DIEALLWAYS_DESCRIPTION); } }
 		public override string rewardText { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_DIEALLWAYS_REWARD); } }
 		public override int maxProgress {get {return 4;}}
-		public static AchievementDieAllWays instance { get { return (AchievementDieAllWays)AchievementManager.instance.GetAchievementOfType(Achievement.Type.DieAllWays); } }
+		public static AchievementDieAllWays instance { get { return (AchievementDieAllWays)AchievementManager.instance.GetAchievementOfType(Type.DieAllWays); } }
 		
 		public void RecordEndingType(GameOverReason reason)
 		{
-			if (reason == GameOverReason.Unknown || reason == GameOverReason.Count)
+			if (reason == GameOverReason.NoReason || reason == GameOverReason.Count)
 				return;
 			
 			if (!endingsAchieved.Contains(reason))

@@ -10,7 +10,7 @@ namespace Achievements
 		protected override string GetDescription { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPERIENCE_TWOPLUS_DESCRIPTION_1) + maxProgress + LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPERIENCE_TWOPLUS_DESCRIPTION_2); } }
 		public override string rewardText { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPERIENCE_FIVE_REWARD); } }
 		public override int maxProgress {get {return 50;}}
-		public static AchievementExperienceFive instance { get { return (AchievementExperienceFive)AchievementManager.instance.GetAchievementOfType(Achievement.Type.ExperienceFive); } }
+		public static AchievementExperienceFive instance { get { return (AchievementExperienceFive)AchievementManager.instance.GetAchievementOfType(Type.ExperienceFive); } }
 		public override string GetExtraInfo { get { return base.GetExtraInfo + " " + LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPERIENCE_RETIRENOTCOUNTED); } }
 
 		public override void UnlockReward(bool showWindow)

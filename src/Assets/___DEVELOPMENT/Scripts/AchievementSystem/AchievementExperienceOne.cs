@@ -10,7 +10,7 @@ namespace Achievements
 		protected override string GetDescription { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPERIENCE_ONE_DESCRIPTION); } }
 		public override string rewardText { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPERIENCE_ONE_REWARD); } }
 		public override int maxProgress {get {return 1;}}
-		public static AchievementExperienceOne instance { get { return (AchievementExperienceOne)AchievementManager.instance.GetAchievementOfType(Achievement.Type.ExperienceOne); } }
+		public static AchievementExperienceOne instance { get { return (AchievementExperienceOne)AchievementManager.instance.GetAchievementOfType(Type.ExperienceOne); } }
 		public override string GetExtraInfo { get { return base.GetExtraInfo + " " + LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPERIENCE_RETIRENOTCOUNTED); } }
 
 		public override void UnlockReward(bool showWindow)

@@ -10,7 +10,7 @@ namespace Achievements
 		protected override string GetDescription { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPERIENCE_TWOPLUS_DESCRIPTION_1) + maxProgress + LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPERIENCE_TWOPLUS_DESCRIPTION_2); } }
 		public override string rewardText { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPERIENCE_THREE_REWARD); } }
 		public override int maxProgress {get {return 15;}}
-		public static AchievementExperienceThree instance { get { return (AchievementExperienceThree)AchievementManager.instance.GetAchievementOfType(Achievement.Type.ExperienceThree); } }
+		public static AchievementExperienceThree instance { get { return (AchievementExperienceThree)AchievementManager.instance.GetAchievementOfType(Type.ExperienceThree); } }
 		public override string GetExtraInfo { get { return base.GetExtraInfo + " " + LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPERIENCE_RETIRENOTCOUNTED); } }
 
 		public override void UnlockReward(bool showWindow)

@@ -15,7 +15,7 @@ namespace Achievements
 			RecordSectorVisit(Sector.Balderossa);
 		}
 		
-		public override Achievement.Type type { get { return Achievement.Type.ExploreGalaxy; } }
+		public override Type type { get { return Type.ExploreGalaxy; } }
 		public override string title { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPLORER_TITLE); } }
 		protected override string GetDescription { get {return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPLORER_DESCRIPTION); } }
 		public override string rewardText {get {return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_EXPLORER_REWARD);}}
@@ -35,7 +35,7 @@ namespace Achievements
 			}
 		}
 
-		public static AchievementExplorer instance { get { return (AchievementExplorer)AchievementManager.instance.GetAchievementOfType(Achievement.Type.ExploreGalaxy); } }
+		public static AchievementExplorer instance { get { return (AchievementExplorer)AchievementManager.instance.GetAchievementOfType(Type.ExploreGalaxy); } }
 
 		public override string GetExtraInfo
 		{get{

@@ -5,7 +5,7 @@ namespace Achievements
 	[Serializable]
 	public class AchievementFullCrew : Achievement
 	{
-		public override Achievement.Type type { get { return Achievement.Type.FullCrew; } }
+		public override Type type { get { return Type.FullCrew; } }
 		public override string title { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_FULLCREW_TITLE); } }
 		protected override string GetDescription { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_FULLCREW_DESCRIPTION);} }
 		public override string rewardText { get {return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_FULLCREW_REWARD);}}
@@ -24,7 +24,7 @@ namespace Achievements
 			}
 		}
 		
-		public static AchievementFullCrew instance { get { return(AchievementFullCrew)AchievementManager.instance.GetAchievementOfType(Achievement.Type.FullCrew); } }
+		public static AchievementFullCrew instance { get { return(AchievementFullCrew)AchievementManager.instance.GetAchievementOfType(Type.FullCrew); } }
 
 		public override void UnlockReward(bool showWindow)
 		{

@@ -5,7 +5,7 @@ namespace Achievements
 	[Serializable]
 	public class AchievementHealSameRepeatedly : Achievement
 	{
-		public override Achievement.Type type { get { return Achievement.Type.HealSameRepeat; } }
+		public override Type type { get { return Type.HealSameRepeat; } }
 		public override string title { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_HEALREPEAT_TITLE); } }
 		protected override string GetDescription { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_HEALREPEAT_DESCRIPTION_1) + maxProgress + LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_HEALREPEAT_DESCRIPTION_2); } }
 		public override string rewardText { get {return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_HEALREPEAT_REWARD);}}
@@ -24,7 +24,7 @@ namespace Achievements
 			}
 		}
 		
-		public static AchievementHealSameRepeatedly instance { get { return (AchievementHealSameRepeatedly)AchievementManager.instance.GetAchievementOfType(Achievement.Type.HealSameRepeat); } }
+		public static AchievementHealSameRepeatedly instance { get { return (AchievementHealSameRepeatedly)AchievementManager.instance.GetAchievementOfType(Type.HealSameRepeat); } }
 
 		public override void UnlockReward(bool showWindow)
 		{

@@ -7,7 +7,7 @@ namespace Achievements
 	{
 		private bool showAtAdventureEnd;
 		
-		public override Achievement.Type type { get { return Achievement.Type.NuggetsHaveOne; } }
+		public override Type type { get { return Type.NuggetsHaveOne; } }
 		public override string title { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_HAVENUGGETS_TITLE); } }
 		protected override string GetDescription { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_HAVENUGGETS_DESCRIPTION_1) + maxProgress + LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_HAVENUGGETS_DESCRIPTION_2); } }
 		public override string rewardText { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_HAVENUGGETS_REWARD); } }
@@ -40,7 +40,7 @@ namespace Achievements
 			}
 		}
 		
-		public static AchievementNuggetsHaveOne instance { get { return (AchievementNuggetsHaveOne)AchievementManager.instance.GetAchievementOfType(Achievement.Type.NuggetsHaveOne); } }
+		public static AchievementNuggetsHaveOne instance { get { return (AchievementNuggetsHaveOne)AchievementManager.instance.GetAchievementOfType(Type.NuggetsHaveOne); } }
 
 		public override void UnlockReward(bool showWindow)
 		{

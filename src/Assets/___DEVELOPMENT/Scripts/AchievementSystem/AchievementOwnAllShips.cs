@@ -26,7 +26,7 @@ namespace Achievements
 			}
 		}
 
-		public static AchievementOwnAllShips instance { get { return (AchievementOwnAllShips)AchievementManager.instance.GetAchievementOfType(Achievement.Type.OwnAllShips); } }
+		public static AchievementOwnAllShips instance { get { return (AchievementOwnAllShips)AchievementManager.instance.GetAchievementOfType(Type.OwnAllShips); } }
 
 		public override string GetExtraInfo
 		{get{

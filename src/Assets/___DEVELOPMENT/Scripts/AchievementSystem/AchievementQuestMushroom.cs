@@ -11,7 +11,7 @@ namespace Achievements
 		public override string rewardText { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_QUEST_MUSHROOM_REWARD); } }
 		public override int maxProgress {get {return 0;}}
 		
-		public static AchievementQuestMushroom instance { get { return (AchievementQuestMushroom)AchievementManager.instance.GetAchievementOfType(Achievement.Type.QuestCompleteMushroom); } }
+		public static AchievementQuestMushroom instance { get { return (AchievementQuestMushroom)AchievementManager.instance.GetAchievementOfType(Type.QuestCompleteMushroom); } }
 
 		public override void UnlockReward(bool showWindow)
 		{

@@ -11,7 +11,7 @@ namespace Achievements
 		public override string rewardText { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_QUEST_SCRAPPERS_REWARD); } }
 		public override int maxProgress {get {return 0;}}
 		
-		public static AchievementQuestScrappers instance { get { return (AchievementQuestScrappers)AchievementManager.instance.GetAchievementOfType(Achievement.Type.QuestCompleteScrappers); } }
+		public static AchievementQuestScrappers instance { get { return (AchievementQuestScrappers)AchievementManager.instance.GetAchievementOfType(Type.QuestCompleteScrappers); } }
 
 		public override void UnlockReward(bool showWindow)
 		{

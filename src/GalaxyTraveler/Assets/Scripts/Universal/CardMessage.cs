@@ -248,7 +248,7 @@ namespace CardMessages
                                 return crewUpEffect.character;
                             }
                         }
-                        else if (effect.GetEffectType() == AdventureEffectType.CharacterSet)
+                        else if (effect.GetEffectType() == AdventureEffectType.SetCaptain)
                         {
                             AdventureEffects.AdventureEffectSetCaptain captainEffect = (AdventureEffects.AdventureEffectSetCaptain)effect;
 

@@ -598,6 +598,7 @@ public class MessageProgression : MonoBehaviour
         foreach (QuestSetter questSetter in result.questSetters)
         {
             QuestManager.instance.RunQuestSetter(questSetter);
+            playerState.tracker.RegisterQuestSetter(questSetter);
         }
 
         bool shouldCheckForChangedQuest = !QuestLog.instance.HasAnyQuestStateBeenChanged();
@@ -624,7 +625,7 @@ public class MessageProgression : MonoBehaviour
         {
             foreach (ScreenEffects.EffectType effect in messageChoice.screenEffects)
             {
-                if (effect == ScreenEffects.EffectType.None)
+                if (effect == ScreenEffects.EffectType.NoEffect)
                 {
                     continue;
                 }

@@ -339,7 +339,7 @@ public class DetailsWindow : MonoBehaviour
         characterVisual.SetToCharacter(currentCharacter);
         
         bool isCaptain = currentCharacter == playerState.captain;
-        characterTraitsText.text = currentCharacter.GetPersonalityDescription(isCaptain ? Character.PersonalityDescriptionState.CaptainFitness : Character.PersonalityDescriptionState.None);
+        characterTraitsText.text = currentCharacter.GetPersonalityDescription(isCaptain ? Character.PersonalityDescriptionState.You : Character.PersonalityDescriptionState.Name);
         characterHealthText.text = currentCharacter.GetHealthString;
         characterHealthBackground.color = currentCharacter.Wounded ? ColorPicker.GetColor(FjordColor.BadRed) : ColorPicker.GetColor(FjordColor.GoodGreen);
 
