@@ -129,7 +129,7 @@ namespace FjordStar.Play
 			var button = EngineLoop.AllGameObjects()
 				.Where(o => o.name == name && o.activeInHierarchy)
 				.Select(o => o.GetComponent<Button>())
-				.FirstOrDefault(b => b != null && b.enabled && b.interactable);
+				.LastOrDefault(b => b != null && b.enabled && b.interactable); // the one made last is drawn on top
 			if (button == null) throw new ArgumentException("no active button " + name);
 			button.onClick.Invoke();
 		}

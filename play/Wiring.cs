@@ -43,6 +43,9 @@ namespace FjordStar.Play
 		// References that the scripts expect to be empty (they then use their own object).
 		static readonly HashSet<string> LeftEmpty = new HashSet<string> { "OpenCloseEffect.enableObject", "UIExpandAnchor.targetTransform" };
 
+		// References that the scene sets to a component on the script's own object.
+		static readonly HashSet<string> OwnObject = new HashSet<string> { "CanvasGroupController.canvasGroup" };
+
 		public static Component AddWithSiblings(GameObject go, Type type)
 		{
 			if (Siblings.TryGetValue(type, out var sibling) && go.GetComponent(sibling) == null) go.AddComponent(sibling);
@@ -79,6 +82,7 @@ namespace FjordStar.Play
 			foreach (var field in fields)
 			{
 				if (LeftEmpty.Contains(type.Name + "." + field.Name)) continue;
+				if (OwnObject.Contains(type.Name + "." + field.Name) && field.GetValue(target) == null) { field.SetValue(target, owner.GetComponent(field.FieldType)); continue; }
 				object value = field.GetValue(target);
 				object filled = FillValue(value, field.FieldType, field.Name, owner, depth);
 				if (!ReferenceEquals(filled, value)) field.SetValue(target, filled);

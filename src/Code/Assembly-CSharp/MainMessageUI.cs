@@ -183,7 +183,7 @@ public class MainMessageUI : MonoBehaviour
                 AdventureEffects.AdventureEffectFuelChange fuelEffect = (AdventureEffects.AdventureEffectFuelChange)effect;
                 bonusObject.SetActive( fuelEffect.isBonus );
                 
-                fuelText.text = ( fuelEffect.amount > 0f ? LocalizationUtility.GetValueByKey( "MAIN_MESSAGE_YOUGAIN" ) : LocalizationUtility.GetValueByKey( "MAIN_MESSAGE_YOULOSE" ) ) + GameUtilities.PercentToInt( fuelEffect.amount).ToString()
+                fuelText.text = ( fuelEffect.amount > 0f ? LocalizationUtility.GetValueByKey( "MAIN_MESSAGE_YOUGAIN" ) : LocalizationUtility.GetValueByKey( "MAIN_MESSAGE_YOULOSE" ) ) + GameUtilities.PercentToInt( Mathf.Abs( fuelEffect.amount ) ).ToString()
                     + LocalizationUtility.GetValueByKey( "MAIN_MESSAGE_THUNDER" );
                 break;
 

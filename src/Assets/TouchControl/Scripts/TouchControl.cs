@@ -43,7 +43,7 @@ public class TouchControl : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
-		SetTouchSensitivity(0.5f);
+		sensitivityScale = Mathf.Lerp(minSensitivityScale, maxSensitivityScale, 0.5f);
 	}
 
 	void OnDestroy()
@@ -141,6 +141,7 @@ public class TouchControl : MonoBehaviour
 	public void SetTouchSensitivity(float sensitivity)
 	{
 		sensitivityScale = Mathf.Lerp(minSensitivityScale, maxSensitivityScale, Mathf.Clamp01(sensitivity));
+		AppSettings.data.touchSensitivity = sensitivity;
 	}
 
 	// The release of the press going on now is not reported as touchUp

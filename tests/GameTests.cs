@@ -1,0 +1,105 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace FjordStar.Tests
+{
+	public class GameTests
+	{
+		const string Confirm = "call MessageProgression.CompleteActiveMessageByConfirmButton";
+
+		static string[] Choose(int times)
+		{
+			return Enumerable.Repeat(new[] { "swipe left", Confirm, "tap" }, times).SelectMany(c => c).ToArray();
+		}
+
+		// From the launch to the first Balderossa situation (StarmapWreck), seed 3.
+		static Session ToWreck()
+		{
+			var session = new Session(seed: 3);
+			session.Run("tap", "call LanguageChoiceWindow.OnClickedSetToLanguageIndex 0");
+			session.Run(Choose(13));
+			session.Run("call AchievementsRewardWindow.Hide");
+			session.Run(Choose(6));
+			Assert.Contains("regularTitleText: A navigator's wreck", session.Screen());
+			return session;
+		}
+
+		[Fact]
+		public void IntroIsSkippedByATapThenTheLanguageWindowAndTheTutorialCome()
+		{
+			using var session = new Session();
+			Assert.Contains("IntroPart/versionText: Fjord Star Free", session.Screen());
+			session.Run("tap");
+			Assert.DoesNotContain("versionText", session.Screen());
+			Assert.True(LanguageChoiceWindow.windowIsOpen);
+			session.Run("call LanguageChoiceWindow.OnClickedSetToLanguageIndex 0");
+			Assert.False(LanguageChoiceWindow.windowIsOpen);
+			session.Run("swipe left", Confirm);
+			Assert.Contains("regularDescriptionText: Well dragged.", session.Screen());
+		}
+
+		[Fact]
+		public void BreakdownListsTheLeftChoicesDifficultyAndSkills()
+		{
+			using var session = ToWreck();
+			session.Run("call MessageProgression.ToggleBreakdown true");
+			var screen = session.Screen();
+			Assert.Contains("ChancesBreakdownWindow/difficultyText: Normal", screen);
+			Assert.Contains("BreakdownItem(Clone)/text: You are bad at piloting", screen);
+			Assert.Contains("BreakdownItem(Clone)/text: Sailor hinders your success at piloting", screen);
+			session.Run("call MessageProgression.ToggleBreakdown true");
+			Assert.DoesNotContain("ChancesBreakdownWindow", session.Screen());
+		}
+
+		[Fact]
+		public void RetirementIsAskedCancelledThenConfirmedAndTheEndingIsShownAndUnsaved()
+		{
+			using var session = ToWreck();
+			session.Run("call DetailsWindow.ToggleCaptain", "call DetailsWindow.RetireButtonPressed");
+			Assert.Contains("ConfirmWindow/titleText: Retire?", session.Screen());
+			session.Run("press cancelButton");
+			var screen = session.Screen();
+			Assert.DoesNotContain("ConfirmWindow", screen);
+			Assert.Contains("regularTitleText: A navigator's wreck", screen);
+			session.Run("call DetailsWindow.RetireButtonPressed", "press confirmButton");
+			screen = session.Screen();
+			Assert.Contains("regularTitleText: Well played", screen);
+			Assert.Contains("You retired and left the stars behind.", screen);
+			Assert.Equal("", session.Run("call Graveyard.CopyLastEndingToSystemBuffer"));
+			Assert.False(File.Exists(Path.Combine(session.DataDir, "game_snapshot.sav")));
+		}
+
+		[Fact]
+		public void StarmapPlansTravelAndThePortalCardComes()
+		{
+			using var session = ToWreck();
+			session.Run(Choose(4));
+			session.Run("call DetailsWindow.ToggleStarmap", "call DetailsWindow.SetStarmapSelectionSectorByIndex 2", "call DetailsWindow.StarMapAttemptTravel");
+			var screen = session.Screen();
+			Assert.Contains("starmapParent/currentSectorText: Balderossa", screen);
+			Assert.Contains("starmapParent/travelHelpText: You will soon travel to Julian Star.", screen);
+			session.Run("call DetailsWindow.ToggleStarmap");
+			session.Run(Choose(4));
+			Assert.Contains("regularTitleText: Portal to Julian Star", session.Screen());
+		}
+
+		[Fact]
+		public void SettingsCreditsAndAdsAct()
+		{
+			using var session = new Session();
+			session.Run("tap", "call LanguageChoiceWindow.OnClickedSetToLanguageIndex 0", "call SettingsWindow.OpenWindow true");
+			session.Run("call AudioManager.SetMusicVolume 0.3", "call TouchControl.SetTouchSensitivity 0.9", "call SettingsWindow.SetRoleplaying true", "call SettingsWindow.SetQuality 0");
+			Assert.Contains("ConfirmWindow/text: Change the graphics quality to \"Low\"?", session.Screen());
+			session.Run("press confirmButton");
+			Assert.Contains("SettingsWindow/qualityTexts0: Low (current)", session.Screen());
+			Assert.Equal(0.9f, AppSettings.data.touchSensitivity);
+			Assert.True(AppSettings.data.roleplayMode);
+			Assert.Equal(0.3f, AppSettings.data.musicVolume);
+			session.Run("call CreditsWindow.OpenWindow true");
+			Assert.Contains("CreditsWindow/versionText: Fjord Star Free", session.Screen());
+			session.Run("call AdvertisementController.ShowAd");
+			Assert.Contains("AchievementsPopupWindow/description: Cannot show ad.", session.Screen());
+		}
+	}
+}
