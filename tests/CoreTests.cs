@@ -22,7 +22,7 @@ namespace FjordStar.Tests
 		static T Part<T>() where T : Component { return EngineLoop.AllGameObjects().Select(o => o.GetComponent<T>()).First(c => c != null); }
 
 		[Fact]
-		public void MendedNamesShowDifficultySkillsAndSway()
+		public void ChoicesShowTheirMendedDifficulty()
 		{
 			using var session = new Session(seed: 3);
 			session.Run("tap", "call LanguageChoiceWindow.OnClickedSetToLanguageIndex 0");
@@ -43,7 +43,7 @@ namespace FjordStar.Tests
 		}
 
 		[Fact]
-		public void TimeMessageShowsAndFadesAwayAndNuggetsFallInRange()
+		public void TimeMessageShowsAndFadesAway()
 		{
 			using var session = new Session(seed: 3);
 			ToAdventure(session);
@@ -69,7 +69,7 @@ namespace FjordStar.Tests
 		}
 
 		[Fact]
-		public void SwipeHighlightsConfirmChoosesSwipeBackCancelsTapCompletesEffect()
+		public void SwipeHighlightsSwipeBackCancelsConfirmChooses()
 		{
 			using var session = new Session(seed: 3);
 			session.Run("tap", "call LanguageChoiceWindow.OnClickedSetToLanguageIndex 0");
