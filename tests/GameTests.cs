@@ -65,7 +65,7 @@ namespace FjordStar.Tests
 			session.Run("call DetailsWindow.RetireButtonPressed", "press confirmButton");
 			screen = session.Screen();
 			Assert.Contains("regularTitleText: Well played", screen);
-			Assert.Contains("You retired and left the stars behind.", screen);
+			Assert.Contains("You retired and left the stars behind after selling", screen);
 			Assert.Equal("", session.Run("call Graveyard.CopyLastEndingToSystemBuffer"));
 			Assert.False(File.Exists(Path.Combine(session.DataDir, "game_snapshot.sav")));
 		}

@@ -23,13 +23,13 @@ namespace FjordStar.Tests
 			game = new Game(DataDir, seed, output);
 		}
 
-		// A new process starts with no handlers on the game's static events.
+		// A new process starts with no handlers on the game's static events and its static flags down.
 		static void NewProcess()
 		{
 			foreach (var type in typeof(PlayerState).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
 				foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-					if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsLiteral && !field.IsInitOnly)
-						field.SetValue(null, null);
+					if ((typeof(Delegate).IsAssignableFrom(field.FieldType) || field.FieldType == typeof(bool)) && !field.IsLiteral && !field.IsInitOnly)
+						field.SetValue(null, field.FieldType == typeof(bool) ? (object)false : null);
 		}
 
 		// Runs the commands, one a line, and returns what they printed.

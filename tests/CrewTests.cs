@@ -1,0 +1,102 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace FjordStar.Tests
+{
+	public class CrewTests
+	{
+		const string Confirm = "call MessageProgression.CompleteActiveMessageByConfirmButton";
+
+		static T Find<T>() where T : Component
+		{
+			return EngineLoop.AllGameObjects().Select(o => o.GetComponent<T>()).First(c => c != null);
+		}
+
+		static string[] Choose(int times)
+		{
+			return Enumerable.Repeat(new[] { "swipe left", Confirm, "tap" }, times).SelectMany(c => c).ToArray();
+		}
+
+		// Seed 3: from the launch to the stranded pod, whose pilot Ulf joins the crew.
+		static Session WithUlf(Session session = null)
+		{
+			session ??= new Session(seed: 3);
+			session.Run("tap", "call LanguageChoiceWindow.OnClickedSetToLanguageIndex 0");
+			session.Run(Choose(13));
+			session.Run("call AchievementsRewardWindow.Hide");
+			session.Run(Choose(6));
+			session.Run("call MessageProgression.SetNextSituationName StrangeSignalPod", "swipe left", Confirm, "swipe left", "tap", "tap");
+			File.AppendAllText("/tmp/crew-dbg.txt", session.Screen());
+			Assert.Contains("regularTitleText: The stranded pod", session.Screen());
+			session.Run("swipe left", Confirm, "swipe left");
+			Assert.Contains("characterText: Crew member Ulf joins the crew!", session.Screen());
+			session.Run("tap");
+			return session;
+		}
+
+		static string Retire(Session session)
+		{
+			session.Run("call DetailsWindow.ToggleCaptain", "call DetailsWindow.RetireButtonPressed", "press confirmButton");
+			return session.Screen();
+		}
+
+		[Fact]
+		public void RecruitShowsInTheHudAndDetailsThenIsLaidOffAndTheEpitaphNamesThem()
+		{
+			using var session = WithUlf();
+			var crewVisuals = (Component[])typeof(AdventurePage).GetField("crewVisuals", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Find<AdventurePage>());
+			Assert.True(crewVisuals[0].gameObject.activeInHierarchy);
+			Assert.False(crewVisuals[1].gameObject.activeInHierarchy);
+			session.Run("call DetailsWindow.ToggleCrewMemberByIndex 0");
+			Assert.Contains("DetailsWindow/titleText: Ulf", session.Screen());
+			session.Run("call DetailsWindow.LayOffButtonPressed", "press confirmButton", "swipe right", Confirm);
+			Assert.Contains("regularTitleText: A talk with Ulf", session.Screen());
+			session.Run("swipe left", Confirm, "swipe left");
+			Assert.Contains("characterText: Ulf was laid off.", session.Screen());
+			session.Run("tap");
+			Assert.Empty(Find<PlayerState>().crew);
+			Assert.False(crewVisuals[0].gameObject.activeInHierarchy);
+			Assert.Contains("Ulf was once a part of your crew but was fired.", Retire(session));
+		}
+
+		[Fact]
+		public void AKillingWoundOnCrewBringsADeathCardAndTheEpitaphNamesTheDead()
+		{
+			using var session = WithUlf();
+			var state = Find<PlayerState>();
+			state.SufferAilmentByType(state.crew[0], Ailment.AilmentType.CutThroat);
+			session.Run("call AchievementsRewardWindow.Hide", "swipe right", Confirm);
+			File.AppendAllText("/tmp/crew-dbg.txt", session.Screen());
+			Assert.Contains("Ulf died!", session.Screen());
+			session.Run("tap");
+			Assert.Empty(state.crew);
+			Assert.Contains("Ulf was once a part of your crew but died under your command.", Retire(session));
+		}
+
+		[Fact]
+		public void GamesPlayedSurvivesARestartAndGatesSituationsUntilAMegaResetClearsIt()
+		{
+			var gated = new PotentialSituation { gamesNeeded = 1 };
+			var session = WithUlf();
+			var state = Find<PlayerState>();
+			Assert.False(gated.RequirementsMet(state));
+			state.SufferAilmentByType(state.captain, Ailment.AilmentType.CutThroat);
+			session.Run("call AchievementsRewardWindow.Hide", "swipe right", Confirm);
+			File.AppendAllText("/tmp/crew-dbg.txt", session.Screen());
+			session.Run("tap");
+			File.AppendAllText("/tmp/crew-dbg.txt", session.Screen());
+			Assert.Equal(1, SaveData.GamesPlayed);
+			session = session.Restart();
+			Assert.Contains("\"gamesPlayed\":1", File.ReadAllText(Path.Combine(session.DataDir, "gamedata.sav")));
+			Assert.Equal(1, SaveData.GamesPlayed);
+			Assert.True(gated.RequirementsMet(Find<PlayerState>()));
+			session.Run("call SettingsWindow.PerformMegaReset");
+			Assert.Equal(0, SaveData.GamesPlayed);
+			session = session.Restart();
+			Assert.Equal(0, SaveData.GamesPlayed);
+			session.Dispose();
+		}
+	}
+}
