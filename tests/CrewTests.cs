@@ -28,7 +28,6 @@ namespace FjordStar.Tests
 			session.Run("call AchievementsRewardWindow.Hide");
 			session.Run(Choose(6));
 			session.Run("call MessageProgression.SetNextSituationName StrangeSignalPod", "swipe left", Confirm, "swipe left", "tap", "tap");
-			File.AppendAllText("/tmp/crew-dbg.txt", session.Screen());
 			Assert.Contains("regularTitleText: The stranded pod", session.Screen());
 			session.Run("swipe left", Confirm, "swipe left");
 			Assert.Contains("characterText: Crew member Ulf joins the crew!", session.Screen());
@@ -68,34 +67,41 @@ namespace FjordStar.Tests
 			var state = Find<PlayerState>();
 			state.SufferAilmentByType(state.crew[0], Ailment.AilmentType.CutThroat);
 			session.Run("call AchievementsRewardWindow.Hide", "swipe right", Confirm);
-			File.AppendAllText("/tmp/crew-dbg.txt", session.Screen());
-			Assert.Contains("Ulf died!", session.Screen());
+			Assert.Contains("characterText: Crew member Ulf died!", session.Screen());
 			session.Run("tap");
 			Assert.Empty(state.crew);
 			Assert.Contains("Ulf was once a part of your crew but died under your command.", Retire(session));
 		}
 
 		[Fact]
-		public void GamesPlayedSurvivesARestartAndGatesSituationsUntilAMegaResetClearsIt()
+		public void GamesPlayedAndTravelSurviveARestartAndGateSituationsUntilAMegaResetClearsThem()
 		{
 			var gated = new PotentialSituation { gamesNeeded = 1 };
-			var session = WithUlf();
+			var session = new Session(seed: 3);
+			session.Run("tap", "call LanguageChoiceWindow.OnClickedSetToLanguageIndex 0");
+			session.Run(Choose(13));
+			session.Run("call AchievementsRewardWindow.Hide");
+			session.Run(Choose(10));
+			session.Run("call DetailsWindow.ToggleStarmap", "call DetailsWindow.SetStarmapSelectionSectorByIndex 2", "call DetailsWindow.StarMapAttemptTravel", "call DetailsWindow.ToggleStarmap");
+			session.Run(Choose(4));
+			session.Run("swipe left", Confirm, "swipe left", "tap");
+			Assert.Contains("regularTitleText: Welcome to Julian Star", session.Screen());
 			var state = Find<PlayerState>();
 			Assert.False(gated.RequirementsMet(state));
 			state.SufferAilmentByType(state.captain, Ailment.AilmentType.CutThroat);
 			session.Run("call AchievementsRewardWindow.Hide", "swipe right", Confirm);
-			File.AppendAllText("/tmp/crew-dbg.txt", session.Screen());
+			Assert.Contains("characterText: You died!", session.Screen());
 			session.Run("tap");
-			File.AppendAllText("/tmp/crew-dbg.txt", session.Screen());
-			Assert.Equal(1, SaveData.GamesPlayed);
+			Assert.Contains("regularTitleText: Well played", session.Screen());
 			session = session.Restart();
-			Assert.Contains("\"gamesPlayed\":1", File.ReadAllText(Path.Combine(session.DataDir, "gamedata.sav")));
-			Assert.Equal(1, SaveData.GamesPlayed);
+			Assert.Equal("{\"gamesPlayed\":1,\"hasRated\":false,\"hasTravelled\":true}", File.ReadAllText(Path.Combine(session.DataDir, "gamedata.sav")));
+			Assert.True(SaveData.data.hasTravelled);
 			Assert.True(gated.RequirementsMet(Find<PlayerState>()));
 			session.Run("call SettingsWindow.PerformMegaReset");
-			Assert.Equal(0, SaveData.GamesPlayed);
+			Assert.False(gated.RequirementsMet(Find<PlayerState>()));
 			session = session.Restart();
 			Assert.Equal(0, SaveData.GamesPlayed);
+			Assert.False(SaveData.data.hasTravelled);
 			session.Dispose();
 		}
 	}
