@@ -128,13 +128,14 @@ namespace FjordStar.Play
 		{
 			var button = EngineLoop.AllGameObjects()
 				.Where(o => o.name == name && o.activeInHierarchy)
-				.Select(o => o.GetComponent<Button>())
+				.Select(o => (Selectable)o.GetComponent<Button>() ?? o.GetComponent<Toggle>())
 				.LastOrDefault(b => b != null && b.enabled && b.interactable); // the one made last is drawn on top
 			if (button == null) throw new ArgumentException("no active button " + name);
-			button.onClick.Invoke();
+			if (button is Toggle toggle) toggle.isOn = !toggle.isOn;
+			else ((Button)button).onClick.Invoke();
 		}
 
-		// The texts that a player sees: active, enabled and under no invisible CanvasGroup.
+		// The texts that a player sees: active, enabled, on the screen and under no invisible CanvasGroup.
 		public string ScreenText()
 		{
 			var writer = new StringWriter();
@@ -159,6 +160,8 @@ namespace FjordStar.Play
 			{
 				var group = t.GetComponent<CanvasGroup>();
 				if (group != null && group.alpha <= 0f) return true;
+				var rect = (RectTransform)t; // anchored wholly outside its parent: moved off the screen
+				if (rect.anchorMin.x > 1f || rect.anchorMax.x < 0f || rect.anchorMin.y > 1f || rect.anchorMax.y < 0f) return true;
 			}
 			return false;
 		}

@@ -44,7 +44,7 @@ namespace FjordStar.Play
 		static readonly HashSet<string> LeftEmpty = new HashSet<string> { "OpenCloseEffect.enableObject", "UIExpandAnchor.targetTransform" };
 
 		// References that the scene sets to a component on the script's own object.
-		static readonly HashSet<string> OwnObject = new HashSet<string> { "CanvasGroupController.canvasGroup" };
+		static readonly HashSet<string> OwnObject = new HashSet<string> { "CanvasGroupController.canvasGroup", "SkillIcon.tooltip" };
 
 		public static Component AddWithSiblings(GameObject go, Type type)
 		{

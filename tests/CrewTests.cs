@@ -19,8 +19,8 @@ namespace FjordStar.Tests
 			return Enumerable.Repeat(new[] { "swipe left", Confirm, "tap" }, times).SelectMany(c => c).ToArray();
 		}
 
-		// Seed 3: from the launch to the stranded pod, whose pilot Ulf joins the crew.
-		static Session WithUlf(Session session = null)
+		// Seed 3: from the launch to the stranded pod, whose pilot Sweyn joins the crew.
+		static Session WithSweyn(Session session = null)
 		{
 			session ??= new Session(seed: 3);
 			session.Run("tap", "call LanguageChoiceWindow.OnClickedSetToLanguageIndex 0");
@@ -30,7 +30,7 @@ namespace FjordStar.Tests
 			session.Run("call MessageProgression.SetNextSituationName StrangeSignalPod", "swipe left", Confirm, "swipe left", "tap", "tap");
 			Assert.Contains("regularTitleText: The stranded pod", session.Screen());
 			session.Run("swipe left", Confirm, "swipe left");
-			Assert.Contains("characterText: Crew member Ulf joins the crew!", session.Screen());
+			Assert.Contains("characterText: Crew member Sweyn joins the crew!", session.Screen());
 			session.Run("tap");
 			return session;
 		}
@@ -44,33 +44,33 @@ namespace FjordStar.Tests
 		[Fact]
 		public void RecruitShowsInTheHudAndDetailsThenIsLaidOffAndTheEpitaphNamesThem()
 		{
-			using var session = WithUlf();
+			using var session = WithSweyn();
 			var crewVisuals = (Component[])typeof(AdventurePage).GetField("crewVisuals", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Find<AdventurePage>());
 			Assert.True(crewVisuals[0].gameObject.activeInHierarchy);
 			Assert.False(crewVisuals[1].gameObject.activeInHierarchy);
 			session.Run("call DetailsWindow.ToggleCrewMemberByIndex 0");
-			Assert.Contains("DetailsWindow/titleText: Ulf", session.Screen());
+			Assert.Contains("DetailsWindow/titleText: Sweyn", session.Screen());
 			session.Run("call DetailsWindow.LayOffButtonPressed", "press confirmButton", "swipe right", Confirm);
-			Assert.Contains("regularTitleText: A talk with Ulf", session.Screen());
+			Assert.Contains("regularTitleText: A talk with Sweyn", session.Screen());
 			session.Run("swipe left", Confirm, "swipe left");
-			Assert.Contains("characterText: Ulf was laid off.", session.Screen());
+			Assert.Contains("characterText: Sweyn was laid off.", session.Screen());
 			session.Run("tap");
 			Assert.Empty(Find<PlayerState>().crew);
 			Assert.False(crewVisuals[0].gameObject.activeInHierarchy);
-			Assert.Contains("Ulf was once a part of your crew but was fired.", Retire(session));
+			Assert.Contains("Sweyn was once a part of your crew but was fired.", Retire(session));
 		}
 
 		[Fact]
 		public void AKillingWoundOnCrewBringsADeathCardAndTheEpitaphNamesTheDead()
 		{
-			using var session = WithUlf();
+			using var session = WithSweyn();
 			var state = Find<PlayerState>();
 			state.SufferAilmentByType(state.crew[0], Ailment.AilmentType.CutThroat);
 			session.Run("call AchievementsRewardWindow.Hide", "swipe right", Confirm);
-			Assert.Contains("characterText: Crew member Ulf died!", session.Screen());
+			Assert.Contains("characterText: Crew member Sweyn died!", session.Screen());
 			session.Run("tap");
 			Assert.Empty(state.crew);
-			Assert.Contains("Ulf was once a part of your crew but died under your command.", Retire(session));
+			Assert.Contains("Sweyn was once a part of your crew but died under your command.", Retire(session));
 		}
 
 		[Fact]
@@ -83,7 +83,7 @@ namespace FjordStar.Tests
 			session.Run("call AchievementsRewardWindow.Hide");
 			session.Run(Choose(10));
 			session.Run("call DetailsWindow.ToggleStarmap", "call DetailsWindow.SetStarmapSelectionSectorByIndex 2", "call DetailsWindow.StarMapAttemptTravel", "call DetailsWindow.ToggleStarmap");
-			session.Run(Choose(4));
+			session.Run(Choose(3));
 			session.Run("swipe left", Confirm, "swipe left", "tap");
 			Assert.Contains("regularTitleText: Welcome to Julian Star", session.Screen());
 			var state = Find<PlayerState>();

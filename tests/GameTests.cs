@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using FjordStar.Play;
 using Xunit;
 
 namespace FjordStar.Tests
@@ -80,8 +81,12 @@ namespace FjordStar.Tests
 			Assert.Contains("starmapParent/currentSectorText: Balderossa", screen);
 			Assert.Contains("starmapParent/travelHelpText: You will soon travel to Julian Star.", screen);
 			session.Run("call DetailsWindow.ToggleStarmap");
-			session.Run(Choose(4));
+			session.Run(Choose(3));
 			Assert.Contains("regularTitleText: Portal to Julian Star", session.Screen());
+			session.Run(Choose(1));
+			session.Run("tap", "wait 1");
+			var julianStar = ((MusicState)Scene.Get(AudioManager.instance, "julianStarState")).multipleClips[0];
+			Assert.Same(julianStar, ((UnityEngine.AudioSource)Scene.Get(AudioManager.instance, "musicSource")).clip);
 		}
 
 		[Fact]
