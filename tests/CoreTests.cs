@@ -93,7 +93,7 @@ namespace FjordStar.Tests
 			session.Run(Times(7, Choose));
 			session.Run("call DetailsWindow.ToggleStarmap", "call DetailsWindow.SetStarmapSelectionSectorByIndex 4", "call DetailsWindow.StarMapAttemptTravel", "call DetailsWindow.CloseWindow");
 			session.Run(Times(6, Choose));
-			Assert.True(QuestManager.instance.IsQuestOn("SmugglerCrate"));
+			Assert.True(QuestManager.instance.IsQuestComplete("AssassinFound"));
 			var state = Part<PlayerState>();
 			string captain = state.captain.name, ship = state.ship.name, card = MessageProgression.instance.CurrentMessage.description;
 			int nuggets = state.nuggets, crew = state.crew.Count; float fuel = state.fuel;
@@ -104,7 +104,7 @@ namespace FjordStar.Tests
 			Assert.Equal((captain, ship, nuggets, fuel, crew), (state.captain.name, state.ship.name, state.nuggets, state.fuel, state.crew.Count));
 			Assert.Equal(Sector.NilsPoint, state.currentSectorData.sector);
 			Assert.Equal(card, MessageProgression.instance.CurrentMessage.description);
-			Assert.True(QuestManager.instance.IsQuestOn("SmugglerCrate"));
+			Assert.True(QuestManager.instance.IsQuestComplete("AssassinFound"));
 
 			resumed.Run("call PlayerState.Retire", "swipe left", "swipe left");
 			Assert.False(File.Exists(Path.Combine(resumed.DataDir, "game_snapshot.sav")));

@@ -108,15 +108,14 @@ namespace FjordStar.Tests
 			Assert.Same(crew, homesick.leftChoice.character);
 			Assert.Same(crew, homesick.rightChoice.success.effects.OfType<AdventureEffects.AdventureEffectCrewWorsenMood>().Single().character);
 
-			// The smuggler's crate needs its quest not yet on.
-			var nils = GalaxyLibrary.instance.nilsPointLibrary;
-			var setter = new QuestSetter { questName = "SmugglerCrate", setOn = true, on = true };
+			// The Elderwise's call needs its quest not yet on.
+			var setter = new QuestSetter { questName = "MainFindEben", setOn = true, on = true };
 			setter.UpdateHash();
 			QuestManager.instance.RunQuestSetter(setter);
-			Assert.DoesNotContain("A smuggler's crate", Deal(nils, state, 30));
+			Assert.DoesNotContain("The Elderwise", Deal(julian, state, 30));
 			setter.on = false;
 			QuestManager.instance.RunQuestSetter(setter);
-			Assert.Contains("A smuggler's crate", Deal(nils, state, 30));
+			Assert.Contains("The Elderwise", Deal(julian, state, 30));
 		}
 	}
 }
