@@ -458,7 +458,7 @@ public class MessageBuilder : MonoBehaviour
 					sb.Append(playerState.ship.name);
 					sb.Append(" in ");
 					sb.Append(lastCrewMember.name);
-					sb.Append(" hands. ");
+					sb.Append(" hands");
 					AddLastCrewMemberContinued(sb, lastCrewMember);
 				}
 			}
@@ -470,7 +470,6 @@ public class MessageBuilder : MonoBehaviour
 					Character whoTakesOver = playerState.crew[UnityEngine.Random.Range(0, playerState.crew.Count)];
 					sb.Append(" in ");
 					sb.Append(Utilities.GameUtilities.GalaxySectorToString(playerState.currentSectorData.sector));
-					sb.Append(". ");
 					AddNewCaptainAndCrewMemberContinued(sb, whoTakesOver, playerState.crew);
 				}
 				else
