@@ -28,7 +28,7 @@ namespace FjordStar.Tests
 			session.Run("call AchievementsRewardWindow.Hide");
 			session.Run(Choose(10));
 			session.Run("call DetailsWindow.ToggleStarmap", "call DetailsWindow.SetStarmapSelectionSectorByIndex 2", "call DetailsWindow.StarMapAttemptTravel", "call DetailsWindow.ToggleStarmap");
-			session.Run(Choose(5));
+			session.Run(Choose(4));
 			Assert.Contains("sectorText: Travelling to Julian Star", session.Screen());
 
 			session.Run(TakeLeft("ElderwiseEben"));
