@@ -68,7 +68,7 @@ public class AdventureTracker
 	public void ResetWormHoleCounter()
 	{
 		situationsSinceWormHole = 0;
-		wormHoleThreshold = Balance.values.wormHoleThreshold.randomValue;
+		wormHoleThreshold = Balance.values.wormHoleThreshold.RandomValue;
 	}
 
 	public void RegisterSuccess()

@@ -245,9 +245,9 @@ public static class MessageConverter
 		switch (potEffect.effectType)
 		{
 			case PotentialCurrencyEffect.EffectType.AddNuggets:
-				return new AdventureEffectNuggetChange(potEffect.nuggetAmount.randomValue);
+				return new AdventureEffectNuggetChange(potEffect.nuggetAmount.RandomValue);
 			case PotentialCurrencyEffect.EffectType.RemoveNuggets:
-				return new AdventureEffectNuggetChange(-potEffect.nuggetAmount.randomValue);
+				return new AdventureEffectNuggetChange(-potEffect.nuggetAmount.RandomValue);
 			case PotentialCurrencyEffect.EffectType.AddThunder:
 				return new AdventureEffectFuelChange(potEffect.thunderAmount.randomValue);
 			default:

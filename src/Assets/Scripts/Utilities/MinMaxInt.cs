@@ -7,7 +7,7 @@ public class MinMaxInt
 	public int max;
 
 	// max included
-	public int randomValue { get { return UnityEngine.Random.Range( min, max + 1 ); } }
+	public int RandomValue { get { return UnityEngine.Random.Range( min, max + 1 ); } }
 
 	public MinMaxInt()
 	{

@@ -146,7 +146,7 @@ public class GalaxyLibrary : MonoBehaviour
 			generalSituation = generalLibrary.GetRandomSituation(playerState, false);
 			if (generalSituation != null)
 			{
-				generalMessageCooldown = Balance.values.generalMessageCooldown.randomValue;
+				generalMessageCooldown = Balance.values.generalMessageCooldown.RandomValue;
 			}
 		}
 

@@ -1010,10 +1010,10 @@ public class MessageBuilder : MonoBehaviour
 			message.rightChoice.skills.Add(Skill.Vigor);
 			message.rightChoice.screenEffects.Add(ScreenEffects.EffectType.Gunshot);
 			message.rightChoice.success.effects.Add(new AdventureEffects.AdventureEffectCharacterDeath(crewMember));
-			message.rightChoice.success.effects.Add(new AdventureEffects.AdventureEffectNuggetChange(Balance.values.nuggetAmountMedium.randomValue, false));
+			message.rightChoice.success.effects.Add(new AdventureEffects.AdventureEffectNuggetChange(Balance.values.nuggetAmountMedium.RandomValue, false));
 			message.rightChoice.fail.effects.Add(new AdventureEffects.AdventureEffectCharacterDeath(crewMember));
 			message.rightChoice.fail.effects.Add(new AdventureEffects.AdventureEffectApplyWound(playerState.captain, Ailment.AilmentCategory.GunshotMajor));
-			message.rightChoice.fail.effects.Add(new AdventureEffects.AdventureEffectNuggetChange(Balance.values.nuggetAmountMedium.randomValue, false));
+			message.rightChoice.fail.effects.Add(new AdventureEffects.AdventureEffectNuggetChange(Balance.values.nuggetAmountMedium.RandomValue, false));
 
 			message.translatedTitle[english] = message.title = "A talk with " + crewMember.name;
 			message.translatedDescription[english] = message.description = "You ask " + crewMember.name + " for a talk in the captains quarters. You tell " + crewMember.GetGenderObjectiveInText(false) + " that " + crewMember.GetGenderInText(false) + " is fired. " + crewMember.GetGenderInText(true) + " frowns, reaches for " + crewMember.GetGenderPossessiveInText(false) + " weapon belt and says \"Actually, I think it's you who are fired... captain.\"";
