@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
@@ -28,7 +27,6 @@ public class AdventureTracker
 	List<string> deadCharacterNames = new List<string>();
 	List<string> leavingCharacterNames = new List<string>();
 	List<string> layedOffCharacterNames = new List<string>();
-	List<string> completedMajorQuestKeys = new List<string>();
 
 	public void Reset()
 	{
@@ -45,7 +43,6 @@ public class AdventureTracker
 		deadCharacterNames.Clear();
 		leavingCharacterNames.Clear();
 		layedOffCharacterNames.Clear();
-		completedMajorQuestKeys.Clear();
 
 		// every adventure starts in Balderossa
 		RegisterSectorTravel(Sector.Balderossa);
@@ -129,25 +126,6 @@ public class AdventureTracker
 		layedOffCharacterNames.Add(name);
 	}
 
-	public void RegisterQuestSetter(QuestSetter setter)
-	{
-		bool doneByOn = setter.setOn && setter.on && Array.IndexOf(majorQuestsDoneWhenOn, setter.questName) >= 0;
-		bool doneByComplete = setter.setComplete && setter.complete && Array.IndexOf(majorQuestsDoneWhenComplete, setter.questName) >= 0;
-
-		if (doneByOn || doneByComplete)
-		{
-			RegisterCompletedMajorQuest(majorQuestKeyPrefix + setter.questName.ToUpper());
-		}
-	}
-
-	public void RegisterCompletedMajorQuest(string questKey)
-	{
-		if (!completedMajorQuestKeys.Contains(questKey))
-		{
-			completedMajorQuestKeys.Add(questKey);
-		}
-	}
-
 	public ReadOnlyCollection<Sector> GetVisitedSectors()
 	{
 		return visitedSectors.AsReadOnly();
@@ -168,8 +146,24 @@ public class AdventureTracker
 		return layedOffCharacterNames.AsReadOnly();
 	}
 
+	// asks the quest manager, which is reset for each adventure and saved with it
 	public ReadOnlyCollection<string> GetCompletedMajorQuestKeys()
 	{
-		return completedMajorQuestKeys.AsReadOnly();
+		var questKeys = new List<string>();
+		foreach (string questName in majorQuestsDoneWhenOn)
+		{
+			if (QuestManager.instance.IsQuestOn(questName))
+			{
+				questKeys.Add(majorQuestKeyPrefix + questName.ToUpper());
+			}
+		}
+		foreach (string questName in majorQuestsDoneWhenComplete)
+		{
+			if (QuestManager.instance.IsQuestComplete(questName))
+			{
+				questKeys.Add(majorQuestKeyPrefix + questName.ToUpper());
+			}
+		}
+		return questKeys.AsReadOnly();
 	}
 }

@@ -20,7 +20,6 @@ namespace GameSave
         List<string> deadCharacterNames = new List<string>();
         List<string> leavingCharacterNames = new List<string>();
         List<string> layedOffCharacterNames = new List<string>();
-        List<string> completedMajorQuestKeys = new List<string>();
 
         public TrackerSnapshot()
         {
@@ -43,7 +42,6 @@ namespace GameSave
             result.deadCharacterNames.AddRange(tracker.GetDeadCharacterNames());
             result.leavingCharacterNames.AddRange(tracker.GetLeavingCharacterNames());
             result.layedOffCharacterNames.AddRange(tracker.GetLayedOffCharacterNames());
-            result.completedMajorQuestKeys.AddRange(tracker.GetCompletedMajorQuestKeys());
             return result;
         }
 
@@ -78,10 +76,6 @@ namespace GameSave
             foreach (var name in layedOffCharacterNames)
             {
                 tracker.RegisterLayedOffCharacter(name);
-            }
-            foreach (var questKey in completedMajorQuestKeys)
-            {
-                tracker.RegisterCompletedMajorQuest(questKey);
             }
         }
     }

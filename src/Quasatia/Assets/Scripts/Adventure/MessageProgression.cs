@@ -598,7 +598,6 @@ public class MessageProgression : MonoBehaviour
         foreach (QuestSetter questSetter in result.questSetters)
         {
             QuestManager.instance.RunQuestSetter(questSetter);
-            playerState.tracker.RegisterQuestSetter(questSetter);
         }
 
         bool shouldCheckForChangedQuest = !QuestLog.instance.HasAnyQuestStateBeenChanged();
