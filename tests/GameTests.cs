@@ -47,7 +47,7 @@ namespace FjordStar.Tests
 			var screen = session.Screen();
 			Assert.Contains("ChancesBreakdownWindow/difficultyText: Normal", screen);
 			Assert.Contains("BreakdownItem(Clone)/text: You are bad at piloting", screen);
-			Assert.Contains("BreakdownItem(Clone)/text: Sailor hinders your success at piloting", screen);
+			Assert.Contains("BreakdownItem(Clone)/text: The Sailor hinders your success at piloting", screen);
 			session.Run("call MessageProgression.ToggleBreakdown true");
 			Assert.DoesNotContain("ChancesBreakdownWindow", session.Screen());
 		}

@@ -87,11 +87,12 @@ namespace Localization
 		}
 
 		/// <summary>
-		/// True if a ship's name always starts with its article (German: "Der Seefahrer"); else only with an adjective.
+		/// True if a ship's name always starts with its article ("The Cow", "Die Kuh"); else only with an adjective.
+		/// The table gives Swedish names in their definite form ("Kon"), so only "Den Gyllene Kon" takes the article.
 		/// </summary>
 		public bool CurrentLanguageAlwaysHasPre()
 		{
-			return currentLanguage == Language.German;
+			return currentLanguage == Language.English || currentLanguage == Language.German;
 		}
 
 		public bool TryGetValue(string key, out string value)
