@@ -28,7 +28,6 @@ namespace UnityEngine.Advertisements
 		public static void SetTestAd(ShowResult? result) { testAd = result; }
 
 		public static bool IsReady() { return testAd.HasValue; }
-		public static bool IsReady(string placementId) { return testAd.HasValue; }
 
 		public static void Show(string placementId, ShowOptions options)
 		{

@@ -37,12 +37,7 @@ namespace UnityEngine
 		}
 
 		public void SetBool(string name, bool value) { parameters[StringToHash(name)] = value; }
-		public void SetBool(int id, bool value) { parameters[id] = value; }
-		public bool GetBool(string name) { return GetBool(StringToHash(name)); }
-		public bool GetBool(int id) { return parameters.TryGetValue(id, out object v) && v is bool b && b; }
 		public void SetFloat(string name, float value) { parameters[StringToHash(name)] = value; }
-		public void SetFloat(int id, float value) { parameters[id] = value; }
-		public void SetInteger(string name, int value) { parameters[StringToHash(name)] = value; }
 		public void SetTrigger(string name) { parameters[StringToHash(name)] = true; }
 		public void SetTrigger(int id) { parameters[id] = true; }
 
@@ -55,7 +50,6 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 
 		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 }
 
@@ -66,6 +60,5 @@ namespace UnityEngine.Audio
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
 		public bool SetFloat(string name, float value) { floats[name] = value; return true; }
-		public bool GetFloat(string name, out float value) { return floats.TryGetValue(name, out value); }
 	}
 }

@@ -60,8 +60,6 @@ namespace UnityEngine
 			}
 
 			Compact();
-			Time.time += Time.deltaTime;
-			Time.frameCount++;
 		}
 
 		static void ProcessDestroyQueue()
@@ -121,8 +119,6 @@ namespace UnityEngine
 			destroyQueue.Clear();
 			sceneLoadPending = false;
 			nextCreationIndex = 0;
-			Time.time = 0f;
-			Time.frameCount = 0;
 			Input.Clear();
 		}
 	}
@@ -130,7 +126,5 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return 1f / 30f; } }
-		public static float time { get; internal set; }
-		public static int frameCount { get; internal set; }
 	}
 }

@@ -159,35 +159,6 @@ namespace UnityEngine
 			return new Quaternion(n.x * s, n.y * s, n.z * s, Mathf.Cos(half));
 		}
 
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				// Inverse of Euler: R = Ry * Rx * Rz.
-				float sinX = 2f * (w * x - y * z);
-				float ex, ey, ez;
-				if (Math.Abs(sinX) >= 0.9999f)
-				{
-					ex = (float)(Math.PI / 2 * Math.Sign(sinX));
-					ey = (float)Math.Atan2(2f * (x * y - w * z), 1f - 2f * (y * y + z * z)) * Math.Sign(sinX);
-					ez = 0f;
-				}
-				else
-				{
-					ex = (float)Math.Asin(sinX);
-					ey = (float)Math.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-					ez = (float)Math.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
-				}
-				return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
-			}
-		}
-
-		static float Wrap(float degrees)
-		{
-			degrees %= 360f;
-			return degrees < 0f ? degrees + 360f : degrees;
-		}
-
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(
@@ -283,7 +254,6 @@ namespace UnityEngine
 
 		public Bounds(Vector3 center, Vector3 size) { m_Center = center; m_Extents = size * 0.5f; }
 
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
 		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
 		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
 	}

@@ -101,12 +101,10 @@ namespace UnityEngine
 		}
 
 		public static Vector3 mousePosition { get { return pointerPosition; } }
-		public static int touchCount { get { return 0; } }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && pointerDown; }
 		public static bool GetMouseButton(int button) { return button == 0 && pointerPressed; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && pointerUp; }
 		public static bool GetKeyDown(KeyCode key) { return frameKeys.Contains(key); }
-		public static bool GetKey(KeyCode key) { return frameKeys.Contains(key); }
 	}
 
 	public static class Screen
@@ -128,16 +126,14 @@ namespace UnityEngine
 
 		public static int GetQualityLevel() { return level; }
 		public static void SetQualityLevel(int index) { level = index; }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
 	}
 
 	/// <summary>JSON of the public fields (not properties), through System.Text.Json.</summary>
 	public static class JsonUtility
 	{
-		static readonly JsonSerializerOptions compact = MakeOptions(false);
-		static readonly JsonSerializerOptions pretty = MakeOptions(true);
+		static readonly JsonSerializerOptions compact = MakeOptions();
 
-		static JsonSerializerOptions MakeOptions(bool indented)
+		static JsonSerializerOptions MakeOptions()
 		{
 			var resolver = new DefaultJsonTypeInfoResolver();
 			resolver.Modifiers.Add(info =>
@@ -146,15 +142,13 @@ namespace UnityEngine
 				for (int i = info.Properties.Count - 1; i >= 0; i--)
 					if (!(info.Properties[i].AttributeProvider is FieldInfo)) info.Properties.RemoveAt(i);
 			});
-			return new JsonSerializerOptions { IncludeFields = true, WriteIndented = indented, TypeInfoResolver = resolver };
+			return new JsonSerializerOptions { IncludeFields = true, TypeInfoResolver = resolver };
 		}
 
-		public static string ToJson(object obj) { return ToJson(obj, false); }
-
-		public static string ToJson(object obj, bool prettyPrint)
+		public static string ToJson(object obj)
 		{
 			if (obj == null) return "";
-			return JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : compact);
+			return JsonSerializer.Serialize(obj, obj.GetType(), compact);
 		}
 
 		public static T FromJson<T>(string json)

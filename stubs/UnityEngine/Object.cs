@@ -197,19 +197,6 @@ namespace UnityEngine
 			foreach (Transform child in rectTransform.children)
 				child.gameObject.CollectInChildren(list, includeInactive);
 		}
-
-		public T GetComponentInParent<T>() { return GetComponentInParent<T>(false); }
-
-		public T GetComponentInParent<T>(bool includeInactive)
-		{
-			for (Transform t = rectTransform; t != null; t = t.parentTransform)
-			{
-				if (!includeInactive && !t.gameObject.activeInHierarchy) continue;
-				T found = t.gameObject.GetComponent<T>();
-				if (found != null) return found;
-			}
-			return default(T);
-		}
 	}
 
 	public class Component : Object
@@ -235,7 +222,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(false); }
 
 		// Engine bookkeeping of the player loop.
 		[NonSerialized] internal bool awakeCalled;
@@ -286,7 +272,6 @@ namespace UnityEngine
 
 		public Vector3 position { get { return localPosition; } set { localPosition = value; } }
 		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
-		public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
 		public Transform parent
 		{

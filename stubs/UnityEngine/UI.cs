@@ -13,8 +13,6 @@ namespace UnityEngine.Events
 		[NonSerialized] readonly List<UnityAction> listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 
 		public void Invoke()
 		{
@@ -28,8 +26,6 @@ namespace UnityEngine.Events
 		[NonSerialized] readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 
 		public void Invoke(T0 arg0)
 		{
@@ -109,29 +105,9 @@ namespace UnityEngine.UI
 
 	public class Slider : Selectable
 	{
-		[Serializable]
-		public class SliderEvent : UnityEvent<float> { }
-
-		[SerializeField] float m_MinValue;
-		[SerializeField] float m_MaxValue = 1f;
 		[SerializeField] float m_Value;
-		[SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
 
-		public float minValue { get { return m_MinValue; } set { m_MinValue = value; this.value = m_Value; } }
-		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; this.value = m_Value; } }
-		public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-
-		public float value
-		{
-			get { return m_Value; }
-			set
-			{
-				float clamped = Mathf.Clamp(value, m_MinValue, m_MaxValue);
-				if (m_Value == clamped) return;
-				m_Value = clamped;
-				m_OnValueChanged.Invoke(clamped);
-			}
-		}
+		public float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
 	}
 
 	public class Scrollbar : Selectable
