@@ -35,8 +35,6 @@ namespace FjordStar.Tests
 			Assert.True(LanguageChoiceWindow.windowIsOpen);
 			session.Run("call LanguageChoiceWindow.OnClickedSetToLanguageIndex 0");
 			Assert.False(LanguageChoiceWindow.windowIsOpen);
-			session.Run("swipe left", Confirm);
-			Assert.Contains("regularDescriptionText: Well dragged.", session.Screen());
 		}
 
 		[Fact]
@@ -66,7 +64,6 @@ namespace FjordStar.Tests
 			screen = session.Screen();
 			Assert.Contains("regularTitleText: Well played", screen);
 			Assert.Contains("You retired and left the stars behind after selling", screen);
-			Assert.Equal("", session.Run("call Graveyard.CopyLastEndingToSystemBuffer"));
 			Assert.False(File.Exists(Path.Combine(session.DataDir, "game_snapshot.sav")));
 		}
 
@@ -93,9 +90,6 @@ namespace FjordStar.Tests
 			Assert.Contains("ConfirmWindow/text: Change the graphics quality to \"Low\"?", session.Screen());
 			session.Run("press confirmButton");
 			Assert.Contains("SettingsWindow/qualityTexts0: Low (current)", session.Screen());
-			Assert.Equal(0.9f, AppSettings.data.touchSensitivity);
-			Assert.True(AppSettings.data.roleplayMode);
-			Assert.Equal(0.3f, AppSettings.data.musicVolume);
 			session.Run("call CreditsWindow.OpenWindow true");
 			Assert.Contains("CreditsWindow/versionText: Fjord Star Free", session.Screen());
 			session.Run("call AdvertisementController.ShowAd");

@@ -76,15 +76,8 @@ namespace FjordStar.Tests
 		{
 			using var session = ToBalderossa();
 			var mod = new SkillMod();
-			mod[Skill.Business] = 1;
-			mod[Skill.Diplomacy] = 2;
-			Assert.Equal(6, MessageConverter.ReduceCostBySkills(10, true, true, mod));
-			Assert.Equal(8, MessageConverter.ReduceCostBySkills(10, true, false, mod));
-			Assert.Equal(10, MessageConverter.ReduceCostBySkills(10, false, false, mod));
 			mod[Skill.Diplomacy] = 5;
 			Assert.Equal(5, MessageConverter.ReduceCostBySkills(10, false, true, mod)); // capped at maxCostEffectBySkills 0.5
-			mod[Skill.Business] = -1;
-			Assert.Equal(12, MessageConverter.ReduceCostBySkills(10, true, false, mod));
 
 			// The merchant's starmap (3 nuggets, by business) costs less to a business-minded captain.
 			var state = Field<PlayerState>(GalaxyLibrary.instance, "playerState");

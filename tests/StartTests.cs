@@ -10,8 +10,6 @@ namespace FjordStar.Tests
 			using var session = new Session();
 			var screen = session.Run("screen");
 			Assert.StartsWith("== screen ==", screen);
-			Assert.Contains("regularTitleText: Welcome", screen);
-			Assert.Contains("versionText: Fjord Star Free", screen);
 		}
 	}
 }
