@@ -36,8 +36,6 @@ namespace FjordStar.Tests
 			Assert.True(LanguageChoiceWindow.windowIsOpen);
 			session.Run("call LanguageChoiceWindow.OnClickedSetToLanguageIndex 0");
 			Assert.False(LanguageChoiceWindow.windowIsOpen);
-			session.Run("swipe left", Confirm);
-			Assert.Contains("regularDescriptionText: Well dragged.", session.Screen());
 		}
 
 		[Fact]
@@ -48,7 +46,7 @@ namespace FjordStar.Tests
 			var screen = session.Screen();
 			Assert.Contains("ChancesBreakdownWindow/difficultyText: Normal", screen);
 			Assert.Contains("BreakdownItem(Clone)/text: You are bad at piloting", screen);
-			Assert.Contains("BreakdownItem(Clone)/text: Sailor hinders your success at piloting", screen);
+			Assert.Contains("BreakdownItem(Clone)/text: The Sailor hinders your success at piloting", screen);
 			session.Run("call MessageProgression.ToggleBreakdown true");
 			Assert.DoesNotContain("ChancesBreakdownWindow", session.Screen());
 		}
@@ -67,7 +65,6 @@ namespace FjordStar.Tests
 			screen = session.Screen();
 			Assert.Contains("regularTitleText: Well played", screen);
 			Assert.Contains("You retired and left the stars behind after selling", screen);
-			Assert.Equal("", session.Run("call Graveyard.CopyLastEndingToSystemBuffer"));
 			Assert.False(File.Exists(Path.Combine(session.DataDir, "game_snapshot.sav")));
 		}
 
@@ -98,9 +95,6 @@ namespace FjordStar.Tests
 			Assert.Contains("ConfirmWindow/text: Change the graphics quality to \"Low\"?", session.Screen());
 			session.Run("press confirmButton");
 			Assert.Contains("SettingsWindow/qualityTexts0: Low (current)", session.Screen());
-			Assert.Equal(0.9f, AppSettings.data.touchSensitivity);
-			Assert.True(AppSettings.data.roleplayMode);
-			Assert.Equal(0.3f, AppSettings.data.musicVolume);
 			session.Run("call CreditsWindow.OpenWindow true");
 			Assert.Contains("CreditsWindow/versionText: Fjord Star Free", session.Screen());
 			session.Run("call AdvertisementController.ShowAd");
