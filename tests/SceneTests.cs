@@ -45,7 +45,7 @@ namespace FjordStar.Tests
 			session.Run("press closeButton");
 			session.Run(Choose(1));
 			Assert.DoesNotContain("ChoiceBlockWindow", session.Screen());
-			Assert.Contains("shipObject/shipText: Beard is your new ship!", session.Screen());
+			Assert.Contains("shipObject/shipText: The Beard is your new ship!", session.Screen());
 			Assert.False(AdvertisementController.HasUnlockOnce);
 		}
 
