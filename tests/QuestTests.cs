@@ -19,10 +19,10 @@ namespace FjordStar.Tests
 			return new[] { "call MessageProgression.SetNextSituationName " + situation, "swipe left", "tap", "swipe left", Confirm, "tap" };
 		}
 
-		[Fact]
-		public void TheElderwiseLineIsLoggedActiveThenCompleteGivesItsAchievementAndItsEpitaphLine()
+		// seed 3: from the launch through the portal to Julian Star
+		static Session ToJulianStar()
 		{
-			using var session = new Session(seed: 3);
+			var session = new Session(seed: 3);
 			session.Run("tap", "call LanguageChoiceWindow.OnClickedSetToLanguageIndex 0");
 			session.Run(Choose(13));
 			session.Run("call AchievementsRewardWindow.Hide");
@@ -30,7 +30,13 @@ namespace FjordStar.Tests
 			session.Run("call DetailsWindow.ToggleStarmap", "call DetailsWindow.SetStarmapSelectionSectorByIndex 2", "call DetailsWindow.StarMapAttemptTravel", "call DetailsWindow.ToggleStarmap");
 			session.Run(Choose(4));
 			Assert.Contains("sectorText: Travelling to Julian Star", session.Screen());
+			return session;
+		}
 
+		[Fact]
+		public void TheElderwiseLineIsLoggedActiveThenCompleteGivesItsAchievementAndItsEpitaphLine()
+		{
+			using var session = ToJulianStar();
 			session.Run(TakeLeft("ElderwiseEben"));
 			session.Run("call DetailsWindow.ToggleQuests");
 			Assert.Contains(Log + "Help the Elderwise find Eben and save the world from Nidhogg.", session.Screen());
@@ -48,6 +54,19 @@ namespace FjordStar.Tests
 			screen = session.Screen();
 			Assert.Contains("During your adventure you helped the Ebenfrost and the Elderwise save the world from certain doom.", screen);
 			Assert.Contains("You saved the world with the Elderwise.", screen);
+		}
+
+		[Fact]
+		public void FleeingNidhoggFailsTheElderwiseLine()
+		{
+			using var session = ToJulianStar();
+			session.Run(TakeLeft("ElderwiseEben"));
+			session.Run(TakeLeft("ElderwiseInterrogation"));
+			session.Run("call MessageProgression.SetNextSituationName NidhoggBattle", "swipe left", "tap", "swipe right", Confirm, "tap");
+			session.Run("call DetailsWindow.ToggleQuests");
+			var screen = session.Screen();
+			Assert.Contains(Log + "You fled from the most important space battle of all time", screen);
+			Assert.Contains("LoggedQuestMAIN/resultParent/resultText: Failed", screen);
 		}
 	}
 }
