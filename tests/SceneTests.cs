@@ -50,6 +50,18 @@ namespace FjordStar.Tests
 		}
 
 		[Fact]
+		public void TheReputationPageGivesTheFamiliesTheOmegaOutpostAsTheirHome()
+		{
+			using var session = ToCaptainChoice();
+			FactionManager.instance.DiscoverFactionByName(FactionName.ChantarelloFamily);
+			FactionManager.instance.DiscoverFactionByName(FactionName.MorelloFamily);
+			session.Run("call DetailsWindow.ToggleReputation");
+			var homes = session.Screen().Split('\n').Where(l => l.Contains("homeSector")).ToList();
+			Assert.Equal(2, homes.Count);
+			Assert.All(homes, home => Assert.EndsWith(": Omega Outpost", home));
+		}
+
+		[Fact]
 		public void VolumeReachesTheMixerAndIsKeptAfterARestartAndTheAmbiencePlays()
 		{
 			using var session = new Session();

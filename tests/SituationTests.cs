@@ -76,6 +76,9 @@ namespace FjordStar.Tests
 		{
 			using var session = ToBalderossa();
 			var mod = new SkillMod();
+			mod[Skill.Business] = 1;
+			mod[Skill.Diplomacy] = 2;
+			Assert.Equal(6, MessageConverter.ReduceCostBySkills(10, true, true, mod));
 			mod[Skill.Diplomacy] = 5;
 			Assert.Equal(5, MessageConverter.ReduceCostBySkills(10, false, true, mod)); // capped at maxCostEffectBySkills 0.5
 
@@ -109,6 +112,14 @@ namespace FjordStar.Tests
 			setter.on = false;
 			QuestManager.instance.RunQuestSetter(setter);
 			Assert.Contains("The Elderwise", Deal(julian, state, 30));
+
+			// Rosetta Morello asks only a captain who has not met the Don.
+			var omega = GalaxyLibrary.instance.omegaOutpostLibrary;
+			Assert.Contains("Rosetta Morello", Deal(omega, state, 30));
+			setter = new QuestSetter { questName = "ChantarelloIntroduced", setOn = true, on = true };
+			setter.UpdateHash();
+			QuestManager.instance.RunQuestSetter(setter);
+			Assert.DoesNotContain("Rosetta Morello", Deal(omega, state, 30));
 		}
 	}
 }
