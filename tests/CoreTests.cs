@@ -69,14 +69,14 @@ namespace FjordStar.Tests
 		}
 
 		[Fact]
-		public void SwipeHighlightsSwipeBackCancelsConfirmChooses()
+		public void SwipeHighlightsSwipeToTheOtherSideMovesTheHighlightConfirmChooses()
 		{
 			using var session = new Session(seed: 3);
 			session.Run("tap", "call LanguageChoiceWindow.OnClickedSetToLanguageIndex 0");
 			session.Run("swipe left");
 			Assert.Equal(MessageProgression.State.LeftHighlight, MessageProgression.instance.currentState);
 			session.Run("swipe right");
-			Assert.Equal(MessageProgression.State.Center, MessageProgression.instance.currentState);
+			Assert.Equal(MessageProgression.State.RightHighlight, MessageProgression.instance.currentState);
 			session.Run("swipe left", "call MessageProgression.CompleteActiveMessageByConfirmButton");
 			Assert.Contains("Well dragged.", session.Screen());
 			session.Run("swipe left");

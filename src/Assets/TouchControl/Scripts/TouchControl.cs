@@ -36,7 +36,6 @@ public class TouchControl : MonoBehaviour
 	bool pressing;
 	bool blockNextUp;
 	float startX;
-	bool sendChoiceEvents;
 	bool sideSelected;
 	Direction selectedSide;
 
@@ -68,8 +67,6 @@ public class TouchControl : MonoBehaviour
 			pressing = true;
 			startX = Input.mousePosition.x;
 			sideSelected = false;
-			// A drag that starts on a highlighted choice only takes the highlight back
-			sendChoiceEvents = !MessageProgression.instance || MessageProgression.instance.currentState == MessageProgression.State.Center;
 		}
 
 		if (!pressing)
@@ -89,7 +86,7 @@ public class TouchControl : MonoBehaviour
 				touchUp = false;
 			}
 
-			if (sideSelected && sendChoiceEvents && OnSwipeComplete != null)
+			if (sideSelected && OnSwipeComplete != null)
 			{
 				OnSwipeComplete(selectedSide);
 			}
@@ -120,7 +117,7 @@ public class TouchControl : MonoBehaviour
 		if (sideSelected && (!overThreshold || side != selectedSide))
 		{
 			sideSelected = false;
-			if (sendChoiceEvents && OnSwipeSelected != null)
+			if (OnSwipeSelected != null)
 			{
 				OnSwipeSelected(selectedSide, false);
 			}
@@ -130,7 +127,7 @@ public class TouchControl : MonoBehaviour
 		{
 			sideSelected = true;
 			selectedSide = side;
-			if (sendChoiceEvents && OnSwipeSelected != null)
+			if (OnSwipeSelected != null)
 			{
 				OnSwipeSelected(selectedSide, true);
 			}
