@@ -160,10 +160,15 @@ namespace FjordStar.Play
 			{
 				var group = t.GetComponent<CanvasGroup>();
 				if (group != null && group.alpha <= 0f) return true;
-				var rect = (RectTransform)t; // anchored wholly outside its parent: moved off the screen
-				if (rect.anchorMin.x > 1f || rect.anchorMax.x < 0f || rect.anchorMin.y > 1f || rect.anchorMax.y < 0f) return true;
+				var rect = (RectTransform)t; // anchored wholly outside its parent, touching its edge at most: moved off the screen
+				if (Outside(rect.anchorMin.x, rect.anchorMax.x) || Outside(rect.anchorMin.y, rect.anchorMax.y)) return true;
 			}
 			return false;
+		}
+
+		static bool Outside(float min, float max)
+		{
+			return min >= 1f && max > 1f || max <= 0f && min < 0f;
 		}
 
 		static string Path(Transform t)
