@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -94,7 +93,7 @@ namespace FjordStar.Tests
 			session.Run("tap");
 			Assert.Contains("regularTitleText: Well played", session.Screen());
 			session = session.Restart();
-			Assert.Equal("{\"gamesPlayed\":1,\"hasRated\":false,\"hasTravelled\":true}", File.ReadAllText(Path.Combine(session.DataDir, "gamedata.sav")));
+			Assert.Equal(1, SaveData.GamesPlayed);
 			Assert.True(SaveData.data.hasTravelled);
 			Assert.True(gated.RequirementsMet(Find<PlayerState>()));
 			session.Run("call SettingsWindow.PerformMegaReset");

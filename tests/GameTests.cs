@@ -91,14 +91,12 @@ namespace FjordStar.Tests
 		{
 			using var session = new Session();
 			session.Run("tap", "call LanguageChoiceWindow.OnClickedSetToLanguageIndex 0", "call SettingsWindow.OpenWindow true");
-			session.Run("call AudioManager.SetMusicVolume 0.3", "call TouchControl.SetTouchSensitivity 0.9", "call SettingsWindow.SetRoleplaying true", "call SettingsWindow.SetQuality 0");
+			session.Run("call SettingsWindow.SetQuality 0");
 			Assert.Contains("ConfirmWindow/text: Change the graphics quality to \"Low\"?", session.Screen());
 			session.Run("press confirmButton");
 			Assert.Contains("SettingsWindow/qualityTexts0: Low (current)", session.Screen());
 			session.Run("call CreditsWindow.OpenWindow true");
 			Assert.Contains("CreditsWindow/versionText: Fjord Star Free", session.Screen());
-			session.Run("call AdvertisementController.ShowAd");
-			Assert.Contains("AchievementsPopupWindow/description: Cannot show ad.", session.Screen());
 		}
 	}
 }

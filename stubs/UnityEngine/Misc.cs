@@ -221,7 +221,6 @@ namespace UnityEngine
 	public class SpaceAttribute : Attribute
 	{
 		public readonly float height;
-		public SpaceAttribute() { height = 8f; }
 		public SpaceAttribute(float height) { this.height = height; }
 	}
 
@@ -246,17 +245,13 @@ namespace UnityEngine
 		public readonly int minLines;
 		public readonly int maxLines;
 		public TextAreaAttribute() { minLines = 3; maxLines = 3; }
-		public TextAreaAttribute(int minLines, int maxLines) { this.minLines = minLines; this.maxLines = maxLines; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
 		public Type m_Type0;
-		public Type m_Type1;
-		public Type m_Type2;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
 	}
 }
 

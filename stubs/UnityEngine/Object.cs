@@ -133,9 +133,8 @@ namespace UnityEngine
 			if (typeof(Transform).IsAssignableFrom(componentType))
 				return rectTransform;
 			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (needed != null && GetComponent(needed) == null)
-						AddComponent(needed);
+				if (GetComponent(req.m_Type0) == null)
+					AddComponent(req.m_Type0);
 			var component = (Component)Activator.CreateInstance(componentType, true);
 			component.AttachTo(this);
 			components.Add(component);
@@ -164,21 +163,6 @@ namespace UnityEngine
 			foreach (Component c in components)
 				if (!c.destroyed && c is T t) list.Add(t);
 			return list.ToArray();
-		}
-
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			if (!includeInactive && !activeInHierarchy) return default(T);
-			T own = GetComponent<T>();
-			if (own != null) return own;
-			foreach (Transform child in rectTransform.children)
-			{
-				T found = child.gameObject.GetComponentInChildren<T>(includeInactive);
-				if (found != null) return found;
-			}
-			return default(T);
 		}
 
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -218,8 +202,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return owner.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return owner.GetComponentsInChildren<T>(includeInactive); }
 
