@@ -76,14 +76,8 @@ namespace FjordStar.Tests
 		public void GamesPlayedAndTravelSurviveARestartAndGateSituationsUntilAMegaResetClearsThem()
 		{
 			var gated = new PotentialSituation { gamesNeeded = 1 };
-			var session = new Session(seed: 3);
-			session.Run("tap", "call LanguageChoiceWindow.OnClickedSetToLanguageIndex 0");
-			session.Run(Choose(13));
-			session.Run("call AchievementsRewardWindow.Hide");
-			session.Run(Choose(10));
-			session.Run("call DetailsWindow.ToggleStarmap", "call DetailsWindow.SetStarmapSelectionSectorByIndex 2", "call DetailsWindow.StarMapAttemptTravel", "call DetailsWindow.ToggleStarmap");
-			session.Run(Choose(3));
-			session.Run("swipe left", Confirm, "swipe left", "tap");
+			var session = QuestTests.ToJulianStar();
+			session.Run("swipe left", "tap");
 			Assert.Contains("regularTitleText: Welcome to Julian Star", session.Screen());
 			var state = Find<PlayerState>();
 			Assert.False(gated.RequirementsMet(state));

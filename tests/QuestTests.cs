@@ -20,7 +20,7 @@ namespace FjordStar.Tests
 		}
 
 		// seed 3: from the launch through the portal to Julian Star
-		static Session ToJulianStar()
+		internal static Session ToJulianStar()
 		{
 			var session = new Session(seed: 3);
 			session.Run("tap", "call LanguageChoiceWindow.OnClickedSetToLanguageIndex 0");
