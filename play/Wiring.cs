@@ -99,7 +99,7 @@ namespace FjordStar.Play
 				if (byType.TryGetValue(type, out var list) && list.Count == 1 && !ViewParts.Contains(type)) return list[0];
 				if (!ViewParts.Contains(type)) return value;
 				var part = (MonoBehaviour)AddWithSiblings(NewChild(name, owner), type);
-				pending.Enqueue(part);
+				foreach (var added in part.GetComponents<MonoBehaviour>()) if (IsGame(added)) pending.Enqueue(added);
 				return part;
 			}
 			if (type == typeof(string)) return value ?? "";
