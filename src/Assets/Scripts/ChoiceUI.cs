@@ -285,6 +285,10 @@ public class ChoiceUI : MonoBehaviour
 			{
 				difficultyText.color = ColorPicker.GetColor(FjordColor.BadRed);
 			}
+			else
+			{
+				difficultyText.color = Color.white;
+			}
 		}
 	}
 

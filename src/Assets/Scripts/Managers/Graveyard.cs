@@ -35,7 +35,7 @@ public class Graveyard : MonoBehaviour {
         if(retiredGames.Count > 0) {
             string text = retiredGames[0].gameOverText;
             try {
-                AndroidJavaClass ucb = new AndroidJavaClass ("jp.ne.donuts.uniclipboard.Clipboard");
+                using AndroidJavaClass ucb = new AndroidJavaClass ("jp.ne.donuts.uniclipboard.Clipboard");
                 ucb.CallStatic ("setText", text);
             } catch (System.Exception e) {
                 Debug.LogErrorFormat("Could not copy text: {0}", e.Message);

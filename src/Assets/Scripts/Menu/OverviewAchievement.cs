@@ -35,7 +35,7 @@ public class OverviewAchievement : MonoBehaviour
 		{
 			progressMeter.fillAmount = achievement.GetProgressPercentage();
 		}
-		Color progressBG = new Color(178f,178f,178f);
+		Color progressBG = new Color(178f/255f,178f/255f,178f/255f);
 		borderOutlineImage.color = achievement.completed ? ColorPicker.GetColor(FjordColor.LightYellow) : ColorPicker.GetColor(FjordColor.LightBlue);
 		reward.color = achievement.completed ? ColorPicker.GetColor(FjordColor.GoodGreen) : progressBG;
 	}

@@ -62,7 +62,7 @@ public class CoinFlyer : MonoBehaviour
 		if (amount >= Balance.values.nuggetAmountBig.min) {
 			AudioManager.PlaySound(AudioManager.SoundEffect.CoinBig);
 		}
-		if (amount >= Balance.values.nuggetAmountMedium.min) {
+		else if (amount >= Balance.values.nuggetAmountMedium.min) {
 			AudioManager.PlaySound(AudioManager.SoundEffect.CoinMedium);
 		}
 		else {

@@ -436,7 +436,7 @@ public class AudioManager : MonoBehaviour
 
     void UpdateMusicTransitions()
     {
-        if (musicFadeTimer.IsComplete)
+        if (musicFadeTimer.IsComplete || musicPaused)
         {
             return;
         }
@@ -446,6 +446,7 @@ public class AudioManager : MonoBehaviour
             if (musicFadeTimer.IsComplete)
             {
                 musicSource.volume = 0f;
+                musicSource.Stop();
                 nextMusicClip = null;
             }
             else
@@ -513,6 +514,8 @@ public class AudioManager : MonoBehaviour
     public void PauseSoundEffects(bool pause = true)
     {
         PauseAudioSource(achievementSource, pause);
+        generalEffectsSources.PauseClips(pause);
+        PauseAudioSource(choiceResultSource, pause);
         coinSources.PauseClips(pause);
         PauseAudioSource(fuelSource, pause);
         PauseAudioSource(travelSource, pause);

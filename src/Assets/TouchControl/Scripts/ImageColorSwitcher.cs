@@ -31,6 +31,7 @@ public class ImageColorSwitcher : MonoBehaviour
 			return;
 		}
 
+		initialized = true;
 		image = GetComponent<Image>();
 
 		if (setColorToImage)
@@ -88,6 +89,7 @@ public class ImageColorSwitcher : MonoBehaviour
 		}
 		else
 		{
+			fadeCurve.SetToComplete();
 			image.color = toColor;
 		}
 	}

@@ -227,6 +227,9 @@ public class DetailsWindow : MonoBehaviour
             case DetailsType.Starmap:
                 ShowStarmap();
                 break;
+            case DetailsType.Quests:
+                ShowQuests();
+                break;
             default:
             case DetailsType.None:
                 CloseWindow();
