@@ -64,7 +64,7 @@ public class AchievementsRewardWindow : MonoBehaviour
 		if (rewardsIsOn)
 		{
 			rewardImage.sprite = rewardSprite;
-			rewardImage.color = spriteColor;
+			rewardImage.color = spriteColor == default(Color) ? Color.white : spriteColor;
 
 			float pixels = rewardSprite.bounds.extents.x / rewardSprite.bounds.extents.y;
 

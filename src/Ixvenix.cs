@@ -66,6 +66,7 @@ public class BarMover : MonoBehaviour
 			// (For now) We just shortcut to the 'end value'
 			if (showTime == 0)
 			{
+				moving = false;
 				if (show)
 				{
 					SetAnchor (showingAnchor);
@@ -77,11 +78,11 @@ public class BarMover : MonoBehaviour
 			{
 				if (show)
 				{
-					fromAnchor = moving ? currentAnchor : hiddenAnchor;
+					fromAnchor = moving ? new Anchor { min = currentAnchor.min, max = currentAnchor.max } : hiddenAnchor;
 					toAnchor = showingAnchor;
 				} else
 				{
-					fromAnchor = moving ? currentAnchor : showingAnchor;
+					fromAnchor = moving ? new Anchor { min = currentAnchor.min, max = currentAnchor.max } : showingAnchor;
 					toAnchor = hiddenAnchor;
 				} // end if
 

@@ -110,5 +110,14 @@ namespace FjordStar.Tests
 			using var next = session.Restart();
 			Assert.False(Achievements.AchievementCompleteTutorial.instance.completed);
 		}
+
+		[Fact]
+		public void ARewardSpriteGivenWithoutAColorShowsInWhite()
+		{
+			using var session = new Session();
+			var window = AchievementsRewardWindow.instance;
+			window.ShowAchievementRewardGranted(Achievements.AchievementTakeAWound.instance, window.paddedShouldersSprite);
+			Assert.Equal(Color.white, Field(window, "rewardImage").GetComponent<UnityEngine.UI.Image>().color);
+		}
 	}
 }

@@ -112,5 +112,14 @@ namespace FjordStar.Tests
 			fresh.Run("wait 1");
 			Assert.Contains("Choose your captain", fresh.Screen());
 		}
+
+		[Fact]
+		public void AMegaResetLeavesNoSwipeHandlerOfTheOldScene()
+		{
+			using var session = new Session();
+			session.Run("tap", "call SettingsWindow.PerformMegaReset");
+			var handlers = ((System.Delegate)typeof(TouchControl).GetField("OnSwipeComplete", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).GetInvocationList();
+			Assert.All(handlers, handler => Assert.True((Object)handler.Target));
+		}
 	}
 }

@@ -97,5 +97,22 @@ namespace FjordStar.Tests
 			Assert.False(SaveData.data.hasTravelled);
 			session.Dispose();
 		}
+
+		[Fact]
+		public void TheHealthWindowShownAgainInOneFrameKeepsAVisualForEachAilment()
+		{
+			using var session = new Session();
+			var health = Find<CharacterHealthWindow>();
+			var character = new Character(Character.Type.CrewMember);
+			character.ailments.AddRange(new[] { new Ailment(Ailment.AilmentType.Bruising), new Ailment(Ailment.AilmentType.Bruising) });
+			health.Show(character);
+			session.Run("wait 1");
+			character.ailments.RemoveAt(0);
+			health.Show(character);
+			character.ailments.Clear();
+			health.Show(character);
+			session.Run("wait 1");
+			Assert.Equal(0, ((Transform)FjordStar.Play.Scene.Get(health, "ailmentsParent")).childCount);
+		}
 	}
 }

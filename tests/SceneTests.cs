@@ -96,5 +96,49 @@ namespace FjordStar.Tests
 			session.Run("call InputField.set_text Mjolnir", "call ShipCustomizationWindow.ApplyNameChange");
 			Assert.Contains("DetailsWindow/titleText: Mjolnir", session.Screen());
 		}
+
+		[Fact]
+		public void AFadeWhoseCanvasGroupIsGoneEndsWithoutAnError()
+		{
+			using var session = new Session();
+			var controller = new GameObject("fade").AddComponent<CanvasGroupController>();
+			Scene.Set(controller, "canvasGroup", null);
+			controller.Hide(0.5f);
+			session.Run("wait 1");
+			Assert.False(controller.IsFadeActive);
+		}
+
+		[Fact]
+		public void ABarHiddenAtOnceDuringItsMoveStaysHidden()
+		{
+			using var session = new Session();
+			var bar = EngineLoop.AllGameObjects().First(o => o.name == "starmapButtonBarMover").GetComponent<BarMover>();
+			bar.Hide(0f);
+			bar.Show(true, 1f);
+			session.Run("wait 0.5");
+			bar.Hide(0f);
+			session.Run("wait 1");
+			Assert.Equal(new Vector2(1.05f, 0.8f), ((RectTransform)bar.transform).anchorMin);
+		}
+
+		[Fact]
+		public void ATextTooltipWithoutASourceReplacesAnOpenSkillTooltip()
+		{
+			using var session = new Session();
+			var window = TooltipManager.instance.window;
+			window.ShowBySkill(Skill.Diplomacy, window.transform);
+			window.ShowTitleAndText("Thunder", "Fuel for the warp drive.");
+			Assert.Contains("TooltipWindow/onlyTextParent/onlyText: Fuel for the warp drive.", session.Screen());
+		}
+
+		[Fact]
+		public void AnAilmentSkillTooltipExplainsItsOwnSkill()
+		{
+			using var session = new Session();
+			var window = TooltipManager.instance.window;
+			window.ShowBySkill(Skill.Diplomacy, window.transform);
+			window.ShowBySkillAndAilment(Skill.Knowledge, new Ailment(Ailment.AilmentType.Concussion), TooltipManager.instance.transform);
+			Assert.Contains("TooltipWindow/skillParent/skillText: Knowledge is used for lore, science and history.", session.Screen());
+		}
 	}
 }

@@ -170,6 +170,7 @@ public class TooltipWindow : MonoBehaviour {
 
         titleText.text = SkillVisualManager.SkillToString(skill);
         UpdateSkillIcon(skill, ailment.SkillMod[skill]);
+        skillText.text = SkillVisualManager.SkillToString(skill) + LocalizationUtility.GetValueByKey("SKILLS_USEDDURING") + skillVisualManager.GetSkillTooltip(skill);
     }
 
     public void ShowBySkillShip(Skill skill, Ship ship, Transform sourceTransform = null, float heightOffset = 0.0f)
@@ -232,7 +233,7 @@ public class TooltipWindow : MonoBehaviour {
         bool hasTransform = sourceTransform != null;
 
         SetHeight(hasTransform ? sourceTransform.position.y + heightOffset : heightOffset);
-        SetArrowXPos(sourceTransform.position.x);
+        SetArrowXPos(hasTransform ? sourceTransform.position.x : arrowTransform.position.x);
     }
 
     private void SetHeight(float newHeight)

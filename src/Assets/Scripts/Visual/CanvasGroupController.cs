@@ -56,7 +56,10 @@ public class CanvasGroupController : MonoBehaviour
 
 			if (fadeTimer.IsComplete)
 			{
-				canvasGroup.alpha = fadeState == FadeState.In ? 1.0f : 0.0f;
+				if (canvasGroup)
+				{
+					canvasGroup.alpha = fadeState == FadeState.In ? 1.0f : 0.0f;
+				}
 				fadeActive = false;
 			}
 		}
@@ -114,6 +117,7 @@ public class CanvasGroupController : MonoBehaviour
 			}
 			else
 			{
+				canvasGroup.alpha = 1.0f;
 				fadeActive = true;
 				fadeState = FadeState.Out;
 				fadeTimer.StartTimerBySeconds(p_fadeInTime);
@@ -121,7 +125,6 @@ public class CanvasGroupController : MonoBehaviour
 		}
 		else
 		{
-			canvasGroup.alpha = 1.0f;
 			fadeActive = true;
 			fadeState = FadeState.Out;
 			fadeTimer.StartTimerBySeconds(p_fadeInTime);

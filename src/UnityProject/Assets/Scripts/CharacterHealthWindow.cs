@@ -30,7 +30,7 @@ public class CharacterHealthWindow : MonoBehaviour
         IsShown = true;
         characterHealthText.text = character.GetHealthString;
 
-        var currentVisibleAilments = ailmentsParent.childCount;
+        var currentVisibleAilments = ailmentVisuals.Count;
         var currentAilmentCount = character.ailments.Count;
 
         var requiredChangeToMatch = currentVisibleAilments - currentAilmentCount;
@@ -39,9 +39,9 @@ public class CharacterHealthWindow : MonoBehaviour
         for (; requiredChangeToMatch > 0; requiredChangeToMatch--)
         {
             var index = ailmentVisuals.Count - 1;
-            ailmentVisuals.RemoveAt(index);
+            Destroy(ailmentVisuals[index].gameObject);
 
-            Destroy(ailmentsParent.GetChild(index).gameObject);
+            ailmentVisuals.RemoveAt(index);
         }
 
         //Show more visuals

@@ -21,7 +21,7 @@ namespace ScreenEffects
 		{
 			get {
 				for (int i = 0; i < ships.Length; i++) {
-					if (ships[i].IsComplete) {
+					if (!ships[i].IsComplete) {
 						return false;
 					}
 				}

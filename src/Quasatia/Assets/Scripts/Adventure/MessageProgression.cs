@@ -108,6 +108,8 @@ public class MessageProgression : MonoBehaviour
     private void OnDestroy()
     {
         instance = null;
+        TouchControl.OnSwipeComplete -= OnSwipeComplete;
+        TouchControl.OnSwipe -= OnSwipe;
 
         if (LocalizationManager.instance)
         {
