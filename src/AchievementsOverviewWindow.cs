@@ -35,6 +35,11 @@ public class AchievementsOverviewWindow : MonoBehaviour
 		instance = this;
 	}
 
+	public static void SetInstance(AchievementsOverviewWindow window)
+	{
+		instance = window;
+	}
+
 	public void OpenWindow(bool open = true)
 	{
 		windowIsOpen = open ;

@@ -211,6 +211,7 @@ public class AchievementsPopupWindow : MonoBehaviour
 	{
 		title.text = LocalizationUtility.GetValueByKey("TOTALACHIEVEMENTS_TITLE");
 		description.text = LocalizationUtility.GetValueByKey("TOTALACHIEVEMENTS_TEXT_1") + Utilities.GameUtilities.PercentToInt (totalProgress).ToString () + LocalizationUtility.GetValueByKey("TOTALACHIEVEMENTS_TEXT_2");
+		AchievementManager.ResetLastShown();
 
 		// Setup the progress area
 		bool complete = totalProgress == 1.0f;
@@ -232,13 +233,14 @@ public class AchievementsPopupWindow : MonoBehaviour
 	//---------------------------------------------
 	public void ShowAchievementDetails()
 	{
+		bool total = showingTotal;
 		Hide(false);
 
 		if (AchievementManager.LastShownAchievement != null)
 		{
 			AchievementsDetailsWindow.instance.SetToAchievement(AchievementManager.LastShownAchievement);
 			AchievementsDetailsWindow.instance.OpenWindow();
-		}else if (showingTotal)
+		}else if (total)
 		{
 			AchievementsOverviewWindow.instance.OpenWindow();
 		}

@@ -112,6 +112,17 @@ namespace FjordStar.Tests
 		}
 
 		[Fact]
+		public void TheDetailsButtonOfTheTotalProgressOpensTheOverview()
+		{
+			using var session = ToCaptainChoice();
+			session.Run("call DetailsWindow.ToggleCaptain", "call DetailsWindow.RetireButtonPressed", "press confirmButton", "call AchievementsRewardWindow.Hide", "wait 15");
+			Assert.Contains("AchievementsPopupWindow/title: Achievements", session.Screen());
+			session.Run("call AchievementsPopupWindow.ShowAchievementDetails");
+			Assert.Contains("progressPercentText: 8%", session.Screen());
+			Assert.DoesNotContain("AchievementsDetailsWindow/titleText", session.Screen());
+		}
+
+		[Fact]
 		public void ARewardSpriteGivenWithoutAColorShowsInWhite()
 		{
 			using var session = new Session();

@@ -22,6 +22,9 @@ public class AchievementManager : MonoBehaviour
 	[SerializeField]
 	AchievementsRewardWindow rewardWindow;
 
+	[SerializeField]
+	AchievementsOverviewWindow overviewWindow;
+
 	const string fileName = "/achievements.sav";
 	public List<Achievement> allAchievements = new List<Achievement>();
 	public List<Type> showAchievements = new List<Type>();
@@ -40,6 +43,7 @@ public class AchievementManager : MonoBehaviour
 		window.Init();
 		rewardWindow.Init();
 		AchievementsDetailsWindow.SetInstance( detailsWindow );
+		AchievementsOverviewWindow.SetInstance( overviewWindow );
 	}
 
 	void Start()
