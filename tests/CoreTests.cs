@@ -86,6 +86,20 @@ namespace FjordStar.Tests
 		}
 
 		[Fact]
+		public void AFailedLoadLeavesTheSaveFreeToBeWrittenAgain()
+		{
+			using var session = new Session(seed: 3);
+			ToAdventure(session);
+			session.Run("quit");
+			var save = Path.Combine(session.DataDir, "game_snapshot.sav");
+			File.WriteAllText(save, "no save");
+			using var broken = new Session(session.DataDir);
+			broken.Run("wait 1");
+			Assert.Contains("Load Game Failed", broken.Screen());
+			File.WriteAllText(save, "the next save"); // refused while the failed load still holds the file
+		}
+
+		[Fact]
 		public void SavedAdventureComesBackWithItsQuestAndGameOverDeletesIt()
 		{
 			using var session = new Session(seed: 3);

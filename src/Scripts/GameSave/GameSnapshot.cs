@@ -1,6 +1,8 @@
 using CardMessages;
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 
@@ -154,7 +156,7 @@ namespace GameSave
             {
                 snapshot.versionName = Application.version;
                 BinaryFormatter bf = new BinaryFormatter();
-                FileStream file = File.Create(saveLocation);
+                using FileStream file = File.Create(saveLocation);
                 bf.Serialize(file, snapshot);
                 file.Close();
             }
@@ -176,8 +178,8 @@ namespace GameSave
             {
                 try
                 {
-                    BinaryFormatter bf = new BinaryFormatter();
-                    FileStream file = File.Open(path, FileMode.Open);
+                    BinaryFormatter bf = new BinaryFormatter { Binder = new SaveBinder() };
+                    using FileStream file = File.Open(path, FileMode.Open);
                     var snapshot = (GameSnapshot)bf.Deserialize(file);
                     file.Close();
 
@@ -224,6 +226,33 @@ namespace GameSave
                     Debug.LogErrorFormat("Error when loading from file: {0}", error.Message);
                 }
             }
+        }
+    }
+
+    // A save holds only the game's own types, their arrays and lists, and plain values: a file that names any other type is not read.
+    public sealed class SaveBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type type = Type.GetType(typeName + ", " + assemblyName);
+            if (type == null || !IsSaveType(type))
+            {
+                throw new SerializationException("Type not allowed in a save: " + typeName);
+            }
+            return type;
+        }
+
+        static bool IsSaveType(Type type)
+        {
+            if (type.IsArray)
+            {
+                return IsSaveType(type.GetElementType());
+            }
+            if (type.IsGenericType)
+            {
+                return type.GetGenericTypeDefinition() == typeof(List<>) && IsSaveType(type.GetGenericArguments()[0]);
+            }
+            return type.IsPrimitive || type == typeof(string) || type.Assembly == typeof(SaveBinder).Assembly;
         }
     }
 }

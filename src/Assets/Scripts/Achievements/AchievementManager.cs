@@ -188,8 +188,8 @@ public class AchievementManager : MonoBehaviour
 		{
 			try
 			{
-				BinaryFormatter formatter = new BinaryFormatter();
-				FileStream file = File.Open( path, FileMode.Open );
+				BinaryFormatter formatter = new BinaryFormatter { Binder = new GameSave.SaveBinder() };
+				using FileStream file = File.Open( path, FileMode.Open );
 				AchievementsData achievementData = ( AchievementsData ) formatter.Deserialize( file );
 				allAchievements = achievementData.GetAchievementList();
 				file.Close();
@@ -260,7 +260,7 @@ public class AchievementManager : MonoBehaviour
 			try
 			{
 				BinaryFormatter formatter = new BinaryFormatter();
-				FileStream file = File.Create( filePath );
+				using FileStream file = File.Create( filePath );
 				formatter.Serialize( file, AchievementsData.ConvertAchievementListToData( allAchievements ) );
 				file.Close();
 			}
