@@ -87,6 +87,16 @@ namespace FjordStar.Tests
 		}
 
 		[Fact]
+		public void ARepairWithNoPartChosenRepairsTheDamagedPart()
+		{
+			using var session = ToWreck();
+			var state = (PlayerState)Scene.Get(GalaxyLibrary.instance, "playerState");
+			state.DamageSelectedShipPart(Ship.ShipPart.Stern);
+			new AdventureEffects.AdventureEffectShipRepaired(state.ship).ApplyEffect(state);
+			Assert.DoesNotContain(true, state.ship.shipPartBroken);
+		}
+
+		[Fact]
 		public void SettingsCreditsAndAdsAct()
 		{
 			using var session = new Session();

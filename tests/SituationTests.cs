@@ -50,6 +50,29 @@ namespace FjordStar.Tests
 		}
 
 		[Fact]
+		public void ASituationWithoutCategoryIsLeftOutOfTheCategoriesAndTheOthersAreSorted()
+		{
+			using var session = new Session();
+			var xml = File.ReadAllText(Path.Combine(FjordStar.Play.Scene.DataDir, "situations", "General.xml"));
+			var holder = new UnityEngine.GameObject("library");
+			holder.SetActive(false);
+			var library = holder.AddComponent<MessageLibrary>();
+			library.xmlFile = new UnityEngine.TextAsset(xml.Replace("<category>Opportunity</category>", ""));
+			holder.SetActive(true);
+			var byCategory = Field<Dictionary<PotentialSituation.SituationCategory, List<PotentialSituation>>>(library, "situationByCategory");
+			Assert.Equal(2, byCategory[PotentialSituation.SituationCategory.Feeling].Count);
+		}
+
+		[Fact]
+		public void TranslationListsFitFewerLanguages()
+		{
+			var situation = new PotentialSituation();
+			situation.translatedTitle[0].Add("Title");
+			situation.ValidateTranslationLists(1);
+			Assert.Equal("Title", situation.translatedTitle.Single().Single());
+		}
+
+		[Fact]
 		public void BalderossaDealsItsSituationsAndAQueuedOneLeadsToItsNextWithItsEffect()
 		{
 			using var session = ToBalderossa();

@@ -766,7 +766,7 @@ private List<string>[] ValidateAndFixTranslationList(List<string>[] translationL
         if (translationList.Length > 0)
         {
             //Use old list
-            for (int i = 0; i < translationList.Length; i++)
+            for (int i = 0; i < translationList.Length && i < languageCount; i++)
             {
                 validatedList[i] = translationList[i];
             }

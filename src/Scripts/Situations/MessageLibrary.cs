@@ -133,6 +133,7 @@ public class MessageLibrary : MonoBehaviour
 		if (potSit.category == PotentialSituation.SituationCategory.Count || potSit.category == PotentialSituation.SituationCategory.NoCategory)
 		{
 			Debug.LogFormat("category not available for potential situation: {0} ({1})", potSit.name, potSit.category);
+			return;
 		}
 		situationByCategory[potSit.category].Add(potSit);
 	}
@@ -205,7 +206,8 @@ public class MessageLibrary : MonoBehaviour
 		potSit.canHappenCooldown = Balance.values.situationCooldown;
 		if (potSit.onlyOnce)
 		{
-			situationByCategory[potSit.category].Remove(potSit);
+			if (situationByCategory.ContainsKey(potSit.category))
+				situationByCategory[potSit.category].Remove(potSit);
 			restrictedSituations.Add(potSit);
 			potSit.canHappenCooldown = Balance.values.situationCooldown;
 		}
@@ -257,7 +259,12 @@ public class MessageLibrary : MonoBehaviour
 	{
 		foreach (int index in list)
 		{
-			restrictedSituations.Add(GetPotentialSituationByIndex(index));
+			PotentialSituation pSit = GetPotentialSituationByIndex(index);
+			if (pSit == null)
+				continue;
+			if (situationByCategory.ContainsKey(pSit.category))
+				situationByCategory[pSit.category].Remove(pSit);
+			restrictedSituations.Add(pSit);
 		}
 	}
 

@@ -6,7 +6,7 @@ namespace AdventureEffects
     public class AdventureEffectShipRepaired : AdventureEffect
     {
         public Ship ship;
-        public Ship.ShipPart selectedPart { get; private set; }
+        public Ship.ShipPart selectedPart { get; private set; } = Ship.ShipPart.Count;
         
         public AdventureEffectShipRepaired(Ship ship)
         {
