@@ -135,16 +135,16 @@ public class Ship
 
 		for(int i = 0; i < nameKeys.Count; ++i)
 		{
-			if (name.Length > 0)
+			if (_name.Length > 0)
 			{
-				name += " ";
+				_name += " ";
 			}
 
 			bool first = i == 0;
 			if (first && isSimpleName && !langAlwaysHasPre)
 				continue;
 
-			name += LocalizationUtility.GetValueByKey(nameKeys[i]);
+			_name += LocalizationUtility.GetValueByKey(nameKeys[i]);
 		}
 	}
 

@@ -31,7 +31,7 @@ public class CharacterRequirement {
     public Character.Mood chosenMood = Character.Mood.Calm;
 
     public bool RequirementMet(PlayerState state) {
-        bool hasCrewAsTarget = target == CharacterTarget.AnyCrew || target == CharacterTarget.CaptainAndAllCrew;
+        bool hasCrewAsTarget = target == CharacterTarget.AnyCrew || target == CharacterTarget.AllCrew;
         if (hasCrewAsTarget && state.crew.Count == 0) {
             return false;
         }

@@ -116,7 +116,7 @@ public class GameProgression : MonoBehaviour
 
     void AdventureStart()
     {
-        if(tutorialDone) TouchHelper.instance.EndSwipeHelp();
+        if(tutorialDone || tutorialStarted) TouchHelper.instance.EndSwipeHelp();
         if(tutorialStarted)
         {
             tutorialStarted = false;

@@ -912,7 +912,7 @@ public class MessageBuilder : MonoBehaviour
 				if (survivedPortalStorm)
 				{
 					sb.Append(Environment.NewLine);
-					sb.Append(sb.Length > 0 ? "And you " : "You ");
+					sb.Append(isLongJourney || visitedAllSectors ? "And you " : "You ");
 					sb.Append("survived a portal jump through a thunder storm, which is unheard of! ");
 				}
 				if (completedMajorQuestKeys.Count > 0)

@@ -116,11 +116,11 @@ namespace AdventureEffects
             this.character = character;
             this.ailmentCategory = category;
             ailmentType = Ailment.GetSuitableAilment(character, category);
-            damage = character.GetDamageOfNextWound(Ailment.GetSeverityOfAilment(ailmentType));
             if (ailmentType == Ailment.AilmentType.None)
             {
                 ailmentType = Ailment.AilmentType.PainfulScar;
             }
+            damage = character.GetDamageOfNextWound(Ailment.GetSeverityOfAilment(ailmentType));
         }
 
         public bool CanBeApplied(PlayerState state)
