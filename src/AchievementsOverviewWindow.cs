@@ -231,7 +231,7 @@ public class AchievementsOverviewWindow : MonoBehaviour
 			}
 
 			// Character Rewards
-			for (int m = 0; m < 33; m++)
+			for (int m = 0; m < (int)CharacterTrait.Type.Count; m++)
 			{
 				CharacterTrait.Type e = (CharacterTrait.Type)m;
 
@@ -243,7 +243,7 @@ public class AchievementsOverviewWindow : MonoBehaviour
 			} // end for
 
 			// ShipModels
-			for (int m = 0; m < 10; m++)
+			for (int m = 0; m < (int)Ship.Model.Count; m++)
 			{
 				Ship.Model e = (Ship.Model)m;
 

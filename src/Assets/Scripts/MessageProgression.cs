@@ -533,7 +533,7 @@ public class MessageProgression : MonoBehaviour
                 AudioManager.PlaySound(AudioManager.SoundEffect.ChoiceSimple);
             }
 
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < (int)Language.Count; i++)
             {
                 resultMessage.translatedDescription[i] = result.translatedDescription[i];
             }

@@ -68,8 +68,8 @@ namespace CardMessages
             return title;
         }
 
-        public string[] translatedTitle = new string[3];
-        public string[] translatedDescription = new string[3];
+        public string[] translatedTitle = new string[(int)Localization.Language.Count];
+        public string[] translatedDescription = new string[(int)Localization.Language.Count];
 
         public void SetToLanguage(Localization.Language language)
         {
@@ -137,8 +137,8 @@ namespace CardMessages
 
             public List<EffectType> screenEffects = new List<EffectType>();
 
-            public string[] translatedTitle = new string[3];
-            public string[] translatedChoiceText = new string[3];
+            public string[] translatedTitle = new string[(int)Localization.Language.Count];
+            public string[] translatedChoiceText = new string[(int)Localization.Language.Count];
 
             public Character GetBlockedCharacter
             {
@@ -221,9 +221,9 @@ namespace CardMessages
             public List<AdventureEffect> effects = new List<AdventureEffect>();
             public List<QuestSetter> questSetters = new List<QuestSetter>();
             
-            public string[] translatedDescription = new string[3];
-            public string[] translatedCaptainDeathReason = new string[3];
-            public string[] translatedShipDestroyedReason = new string[3];
+            public string[] translatedDescription = new string[(int)Localization.Language.Count];
+            public string[] translatedCaptainDeathReason = new string[(int)Localization.Language.Count];
+            public string[] translatedShipDestroyedReason = new string[(int)Localization.Language.Count];
 
 
             public Character GetBlockedCharacter
