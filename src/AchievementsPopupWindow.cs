@@ -197,7 +197,7 @@ public class AchievementsPopupWindow : MonoBehaviour
 		if (progressOn)
 		{
 			this.description.text += " (" + current.ToString() + " / " + max.ToString() + ")";
-			float progress = (float)current / (float)max;
+			float progress = (float)current / max;
 			progressFill.fillAmount = progress;
 		} // end if
 
