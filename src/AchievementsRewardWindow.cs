@@ -66,9 +66,9 @@ public class AchievementsRewardWindow : MonoBehaviour
 			rewardImage.sprite = rewardSprite;
 			rewardImage.color = spriteColor == default(Color) ? Color.white : spriteColor;
 
-			float pixels = rewardSprite.bounds.extents.x / rewardSprite.bounds.extents.y;
+			float aspectRatio = rewardSprite.bounds.extents.x / rewardSprite.bounds.extents.y;
 
-			rewardImageFitter.aspectRatio = pixels;
+			rewardImageFitter.aspectRatio = aspectRatio;
         }
 		
 		fadedBackground.gameObject.SetActive (true);
