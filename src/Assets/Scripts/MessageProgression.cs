@@ -216,9 +216,9 @@ public class MessageProgression : MonoBehaviour
             }
             else
             {
-                bool is_damn_first_situation = queuedSituations.Count == 0;
+                bool isFirstSituation = queuedSituations.Count == 0;
 
-                if (is_damn_first_situation)
+                if (isFirstSituation)
                 {
                     if (playerState.ThereAreLayOffs)
                     {
