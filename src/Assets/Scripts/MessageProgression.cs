@@ -216,9 +216,9 @@ public class MessageProgression : MonoBehaviour
             }
             else
             {
-                bool is_damn_first_situation = queuedSituations.Count == 0;
+                bool isFirstSituation = queuedSituations.Count == 0;
 
-                if (is_damn_first_situation)
+                if (isFirstSituation)
                 {
                     if (playerState.ThereAreLayOffs)
                     {
@@ -533,7 +533,7 @@ public class MessageProgression : MonoBehaviour
                 AudioManager.PlaySound(AudioManager.SoundEffect.ChoiceSimple);
             }
 
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < (int)Language.Count; i++)
             {
                 resultMessage.translatedDescription[i] = result.translatedDescription[i];
             }
