@@ -16,8 +16,7 @@ namespace GameSave
         {
             var result = new ReputationSnapshot();
 
-            int count = 7;
-            for (int i = 0; i < count; i++)
+            for (int i = 0; i < (int)FactionName.Count; i++)
             {
                 var factionName = (FactionName)i;
                 var faction = factionManager.GetFactionByName(factionName);
