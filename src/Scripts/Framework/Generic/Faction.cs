@@ -128,12 +128,12 @@ public class Faction
 	{
 		get
 		{
-			float temp = (float)currentHealth / (float)maxHealth;
+			float healthPercent = (float)currentHealth / maxHealth;
 
-			if (temp <= badHealth)
+			if (healthPercent <= badHealth)
 				return HealthLevel.Bad;
 
-			if (temp >= goodHealth)
+			if (healthPercent >= goodHealth)
 				return HealthLevel.Good;
 
 			return HealthLevel.Normal;
@@ -249,8 +249,7 @@ public class Faction
 		if (StandingLevelCanBeImproved)
 		{
 			currentStandingScore = 0;
-			int temp = Mathf.Clamp((int)currentStanding + levels, (int)worstStanding, (int)bestStanding);
-			currentStanding = (StandingLevel)temp;
+			currentStanding = (StandingLevel)Mathf.Clamp((int)currentStanding + levels, (int)worstStanding, (int)bestStanding);
 		}
 	}
 
@@ -269,8 +268,7 @@ public class Faction
 		if (StandingLevelCanBeWorsened)
 		{
 			currentStandingScore = 0;
-			int temp = Mathf.Clamp((int)currentStanding - levels, (int)worstStanding, (int)bestStanding);
-			currentStanding = (StandingLevel)temp;
+			currentStanding = (StandingLevel)Mathf.Clamp((int)currentStanding - levels, (int)worstStanding, (int)bestStanding);
 		}
 	}
 
@@ -282,7 +280,7 @@ public class Faction
 		if (currentStanding == level)
 			return;
 
-		if ((int)currentStanding < (int)worstStanding || (int)currentStanding > (int)bestStanding)
+		if (currentStanding < worstStanding || currentStanding > bestStanding)
 			return;
 
 		currentStandingScore = 0;
