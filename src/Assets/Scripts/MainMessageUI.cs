@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Utilities;
 using CardMessages;
-using Text = UnityEngine.UI.Text;
 
 public class MainMessageUI : MonoBehaviour
 {
@@ -345,7 +344,7 @@ public class MainMessageUI : MonoBehaviour
             case AdventureEffectType.FactionStandingLevelSet:
                 factionObject.SetActive( true );
                 AdventureEffects.AdventureEffectFactionStandingSetLevel setRepEffect = (AdventureEffects.AdventureEffectFactionStandingSetLevel)effect;
-                positive = (int)setRepEffect.faction.currentStanding < (int)setRepEffect.level;
+                positive = setRepEffect.faction.currentStanding < setRepEffect.level;
                 factionImage.sprite = setRepEffect.faction.GetSpriteByStanding( setRepEffect.level );
                 factionText.text = LocalizationUtility.GetValueByKey( "MAIN_MESSAGE_FACTION_STANDINGLEVEL_1" ) + LocalizationUtility.GetValueByKey( "MAIN_MESSAGE_FACTION_STANDINGLEVEL_" + setRepEffect.level.ToString().ToUpper() ) 
                     + " " + GameUtilities.FactionNameToString( setRepEffect.faction.factionName );
