@@ -168,8 +168,7 @@ namespace GameSave
 
         public static bool LoadSaveFromFile(PlayerState playerState, GalaxyLibrary galaxyLibrary, QuestManager questManager, FactionManager factionManager, MessageProgression messageProgression, bool resetIfWrongVersion)
         {
-            bool result = LoadFromPath(Application.persistentDataPath + saveFileName, false, playerState, galaxyLibrary, questManager, factionManager, messageProgression, resetIfWrongVersion);
-            return result;
+            return LoadFromPath(Application.persistentDataPath + saveFileName, false, playerState, galaxyLibrary, questManager, factionManager, messageProgression, resetIfWrongVersion);
         }
 
         static bool LoadFromPath(string path, bool clearSave, PlayerState playerState, GalaxyLibrary galaxyLibrary, QuestManager questManager, FactionManager factionManager, MessageProgression messageProgression, bool resetIfWrongVersion)

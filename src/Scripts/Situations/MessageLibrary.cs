@@ -216,8 +216,7 @@ public class MessageLibrary : MonoBehaviour
 			sessionRestrictedSituations.Add(potSit);
 		}
 
-		var situation = MessageConverter.ConvertPotentialSituationToCardSituation(potSit, state);
-		return situation;
+		return MessageConverter.ConvertPotentialSituationToCardSituation(potSit, state);
 	}
 
 	public CardMessages.CardSituation GetSituationByName(string name, PlayerState state)
@@ -230,8 +229,7 @@ public class MessageLibrary : MonoBehaviour
 				PotentialSituation pSit = list[i];
 				if(pSit.name == name)
 				{
-					var situation = MessageConverter.ConvertPotentialSituationToCardSituation(pSit, state);
-					return situation;
+					return MessageConverter.ConvertPotentialSituationToCardSituation(pSit, state);
 				}
 			}
 		}
