@@ -15,9 +15,9 @@ public class Rotator : MonoBehaviour
     
     public bool IsComplete { get { return timer.IsComplete; } }
     
-    public void StartRotation( float expandTime )
+    public void StartRotation( float rotationTime )
     {
-        timer.StartTimerBySeconds( expandTime );
+        timer.StartTimerBySeconds( rotationTime );
     }
 
     void Update()
