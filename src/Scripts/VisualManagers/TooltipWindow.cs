@@ -51,7 +51,7 @@ public class TooltipWindow : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         // Cap UpdateIndex at 2000
-        updateIndex = (updateIndex += 1) % 2000;
+        updateIndex = (updateIndex + 1) % 2000;
 
         if (skipTouchCheckOnce)
         {
