@@ -47,7 +47,7 @@ namespace Achievements
 				sb.Append( LocalizationUtility.GetValueByKey( "ACHIEVEMENT_CURRENTPROGRESS" ) );
 				sb.Append( System.Environment.NewLine );
 
-				for ( int i = 0; i < 31; i++ ) //skip NOTSET and AllDone
+				for ( int i = 0; i < ( int ) Type.Count; i++ ) //skip NOTSET and AllDone
 				{
 					Type type = ( Type ) i;
 					if ( type == Type.NoType || type == Type.AllDone ) continue;

@@ -67,7 +67,7 @@ public class AchievementManager : MonoBehaviour
 
 	private void AllAchievementsExistCheck()
 	{
-		for ( int i = 0; i < 31; i++ )
+		for ( int i = 0; i < ( int ) Type.Count; i++ )
 		{
 			Type type = ( Type ) i;
 			if ( type == Type.NoType ) continue;

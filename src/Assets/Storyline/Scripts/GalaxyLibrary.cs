@@ -244,7 +244,7 @@ public class GalaxyLibrary : MonoBehaviour
 		situation.rightChoice.fail.effects.Add(new AdventureEffects.AdventureEffectFuelChange(-Balance.values.fuelAmountMedium.randomValue, false));
 
 		// ENGLISH //
-		int lang = 0;
+		int lang = (int)Localization.Language.English;
 		situation.title = situation.translatedTitle[lang] = "Empty Space";
 		situation.description = situation.translatedDescription[lang] = "You are travelling with " + playerState.ship.name + " far out in space, maybe a bit too far. It might be a long journey to any civilization.";
 
@@ -261,7 +261,7 @@ public class GalaxyLibrary : MonoBehaviour
 		situation.rightChoice.fail.description = situation.rightChoice.fail.translatedDescription[lang] = "You collect all sensory data that you could possibly think of but nothing really gives you a clue to the correct direction to travel and you only drift in space for a long time.";
 
 		// SWEDISH //
-		lang = 1;
+		lang = (int)Localization.Language.Swedish;
 		situation.translatedTitle[lang] = "Tom Rymd";
 		situation.translatedDescription[lang] = "Du reser med " + playerState.ship.name + " långt ut i rymden, kanske lite för långt ut. Det kan va en lång väg till närmaste civilisation.";
 

@@ -1238,7 +1238,7 @@ public class MessageBuilder : MonoBehaviour
 	/// <returns>the name of a random sector from the game</returns>
 	private string GetRandomSectorName()
 	{
-		int sectorIndex = UnityEngine.Random.Range(1, 7);
+		int sectorIndex = UnityEngine.Random.Range(1, (int)Sector.Count);
 		return Utilities.GameUtilities.GalaxySectorToString((Sector)sectorIndex);
 	}
 }

@@ -39,7 +39,7 @@ namespace Achievements
 			sb.Append(LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_CURRENTPROGRESS));
 			sb.Append(Environment.NewLine);
 
-			for (int i=1; i<5; i ++)
+			for (int i=1; i<(int)GameOverReason.Count; i ++)
 			{
 				GameOverReason reason = (GameOverReason)i;
 

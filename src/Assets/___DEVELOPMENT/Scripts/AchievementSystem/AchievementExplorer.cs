@@ -47,7 +47,7 @@ namespace Achievements
 			sb.Append(LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_CURRENTPROGRESS));
 			sb.Append(Environment.NewLine);
 			
-			for (int i=1; i<7; i ++)
+			for (int i=1; i<(int)Sector.Count; i ++)
 			{
 				Sector sector = (Sector)i;
 				

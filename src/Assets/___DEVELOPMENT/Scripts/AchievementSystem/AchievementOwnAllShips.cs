@@ -14,7 +14,7 @@ namespace Achievements
 		public override string title { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_ALLSHIPS_TITLE); } }
 		protected override string GetDescription { get {return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_ALLSHIPS_DESCRIPTION); } }
 		public override string rewardText { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_ALLSHIPS_REWARD); } }
-		public override int maxProgress { get { return 10; } }
+		public override int maxProgress { get { return (int)Ship.Model.Count; } }
 
 		public void AddTrait(Ship.Model shipType)
 		{
@@ -37,7 +37,7 @@ namespace Achievements
 			sb.Append(LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_CURRENTPROGRESS));
 			sb.Append(Environment.NewLine);
 
-			for (int i=0; i<10; i ++)
+			for (int i=0; i<(int)Ship.Model.Count; i ++)
 			{
 				Ship.Model shipModel = (Ship.Model)i;
 

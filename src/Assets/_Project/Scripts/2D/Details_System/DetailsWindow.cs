@@ -433,7 +433,7 @@ public class DetailsWindow : MonoBehaviour
 
         var skillVisualManager = SkillVisualManager.instance;
 
-        for (int index = 0; index < 15; index++)
+        for (int index = 0; index < (int)Skill.Count; index++)
         {
             Skill skill = (Skill)index;
             var element = skillIcons[index];
@@ -815,7 +815,7 @@ public class DetailsWindow : MonoBehaviour
     private void BuildFactionsList()
     {
         int listIndex = 0;
-        for(int i = 0; i < 7; i++)
+        for(int i = 0; i < (int)FactionName.Count; i++)
         {
             Faction faction = FactionManager.instance.GetFactionByName((FactionName)i);
 
