@@ -58,7 +58,7 @@ namespace Achievements
 
 		public float GetProgressPercentage()
 		{
-			return HasProgress ? ( float ) currentProgress / ( float ) maxProgress : 0f;
+			return HasProgress ? ( float ) currentProgress / maxProgress : 0f;
 		}
 
 		public void SetToComplete()

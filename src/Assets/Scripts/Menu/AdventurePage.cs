@@ -399,8 +399,7 @@ public class AdventurePage : MonoBehaviour
 			if (showMeter)
 			{
 				int totalCooldown = Balance.values.travelCooldown;
-				int cooldownLeft = cooldown;
-				float meterAmount = ((float)totalCooldown - (float)cooldownLeft)/(float)totalCooldown;
+				float meterAmount = ((float)totalCooldown - cooldown)/totalCooldown;
 				starmapReadyMeter.fillAmount = meterAmount;
 			}
 

@@ -384,7 +384,7 @@ public class AudioManager : MonoBehaviour
     void OrderMusicClip(AudioClip clip, bool fadeIn, bool loop = false)
     {
         turnOffMusic = false;
-        musicSource.loop = loop ? true : false;
+        musicSource.loop = loop;
         if (fadeIn)
         {
             musicFadeTimer.StartTimerBySeconds(musicFadeTime);

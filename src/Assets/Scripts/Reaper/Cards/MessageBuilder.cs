@@ -562,7 +562,7 @@ public class MessageBuilder : MonoBehaviour
 		for (int i = 0; i < playerState.crew.Count; i++)
 		{
 			var member = playerState.crew[i];
-			if ((object)member != (object)newCaptain)
+			if (member != newCaptain)
 			{
 				crewExceptNewCaptain.Add(member);
 			}
