@@ -147,7 +147,7 @@ public class PlayerState : MonoBehaviour
 				var shipsOwnedAchievement = AchievementOwnAllShips.instance;
 				if (!shipsOwnedAchievement.completed)
 				{
-					shipsOwnedAchievement.AddTrait(_ship.model);
+					shipsOwnedAchievement.AddShipModel(_ship.model);
 				}
 			}
 

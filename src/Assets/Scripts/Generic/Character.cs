@@ -139,13 +139,13 @@ public class Character
     void AddRandomTrait(bool blocked)
     {
         CharacterTrait.Type trait;
-        bool bad;
+        bool valid;
 
         do
         {
             trait = blocked ? CharacterManager.instance.GetRandomBlockedTrait : CharacterManager.instance.GetRandomPossibleTrait;
 
-            bad = true;
+            valid = true;
 
             for (int j = 0; j < traits.Count; j++)
             {
@@ -153,13 +153,13 @@ public class Character
 
                 if (existingTrait.type == trait || !CharacterTrait.ValidTypeCombination(existingTrait.type, trait))
                 {
-                    bad = false;
+                    valid = false;
                     break;
                 }
             }
         }
 
-        while (!bad);
+        while (!valid);
 
         traits.Add(new CharacterTrait(trait));
 

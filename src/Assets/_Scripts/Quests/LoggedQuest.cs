@@ -179,7 +179,7 @@ public class LoggedQuest : MonoBehaviour
 	private void SetVisualToState(QuestState state)
 	{
 		descriptionText.text = state.Description;
-        bool hideResult = !state.CanTransition;
+        bool showResult = !state.CanTransition;
 
 		Color markColor = ColorPicker.GetColor(FjordColor.LightBlue);
 		switch (state.mark)
@@ -194,7 +194,7 @@ public class LoggedQuest : MonoBehaviour
 
         resultText.color = border.color = titleBackground.color = markColor;
 
-        if (hideResult)
+        if (showResult)
 		{
 			resultParent.SetActive(true);
 			resultText.text = state.ResultText;

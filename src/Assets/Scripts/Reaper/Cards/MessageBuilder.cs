@@ -249,15 +249,15 @@ public class MessageBuilder : MonoBehaviour
 		death.leftChoice.difficulty = ChoiceDifficulty.AlwaysSuccess;
 		death.rightChoice.difficulty = ChoiceDifficulty.AlwaysSuccess;
 		death.showChanceIndicator = false;
-		const int index0 = 0;
-		death.translatedTitle[index0] = death.title = "Well played";
-		death.leftChoice.translatedTitle[index0] = death.rightChoice.translatedTitle[index0] = death.leftChoice.title = death.rightChoice.title = "New adventure";
-		death.leftChoice.translatedChoiceText[index0] = death.rightChoice.translatedChoiceText[index0] = death.leftChoice.choiceText = death.rightChoice.choiceText = "Start a new adventure";
+		const int english = 0;
+		death.translatedTitle[english] = death.title = "Well played";
+		death.leftChoice.translatedTitle[english] = death.rightChoice.translatedTitle[english] = death.leftChoice.title = death.rightChoice.title = "New adventure";
+		death.leftChoice.translatedChoiceText[english] = death.rightChoice.translatedChoiceText[english] = death.leftChoice.choiceText = death.rightChoice.choiceText = "Start a new adventure";
 
-		const int index1 = 1;
-		death.translatedTitle[index1] = "Bra spelat";
-		death.leftChoice.translatedTitle[index1] = death.rightChoice.translatedTitle[index1] = "Nytt äventyr";
-		death.leftChoice.translatedChoiceText[index1] = death.rightChoice.translatedChoiceText[index1] = "Starta ett nytt äventyr";
+		const int swedish = 1;
+		death.translatedTitle[swedish] = "Bra spelat";
+		death.leftChoice.translatedTitle[swedish] = death.rightChoice.translatedTitle[swedish] = "Nytt äventyr";
+		death.leftChoice.translatedChoiceText[swedish] = death.rightChoice.translatedChoiceText[swedish] = "Starta ett nytt äventyr";
 
 		var stringBuilder = Utilities.GameUtilities.StringBuilderPool.Borrow();
 		AddGameOverReasonToDeathMessage(stringBuilder, playerState.GetWhyAdventureIsOver(), death, currentLanguageIndex);

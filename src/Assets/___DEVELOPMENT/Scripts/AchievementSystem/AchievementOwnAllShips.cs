@@ -16,7 +16,7 @@ namespace Achievements
 		public override string rewardText { get { return LocalizationUtility.GetValueByKey(LK.ACHIEVEMENT_ALLSHIPS_REWARD); } }
 		public override int maxProgress { get { return (int)Ship.Model.Count; } }
 
-		public void AddTrait(Ship.Model shipType)
+		public void AddShipModel(Ship.Model shipType)
 		{
 			if (!traitsReqruited.Contains(shipType))
 			{
