@@ -65,19 +65,19 @@ public class ShipExplosion : MonoBehaviour
 
 	void UpdateShockwaves() 
 	{
-		bool done = false;
+		bool running = false;
 		for (int i = 0; i < shockwaves.Length; i++) {
 			Shockwave s = shockwaves[i];
 			if (s.shockwaveTimer.IsComplete) {
 				s.transform.localScale = Vector3.one * s.minMaxScale.max;
 			}
 			else {
-				done = true;
+				running = true;
 				s.shockwaveTimer.Update();
 				s.transform.localScale = Vector3.one * Mathf.Lerp(s.minMaxScale.min, s.minMaxScale.max, shockwaveCurve.Evaluate(s.shockwaveTimer.PercentComplete()));
 			}
 		}
-		if (done == false) {
+		if (running == false) {
 			shockwavesAreOn = false;
 		}
 	}

@@ -99,7 +99,7 @@ public class CanvasGroupController : MonoBehaviour
 		}
 	}
 
-	public void Hide( float p_fadeInTime = 0.0f)
+	public void Hide( float p_fadeOutTime = 0.0f)
 	{
 		if (canvasGroup)
 		{
@@ -110,7 +110,7 @@ public class CanvasGroupController : MonoBehaviour
 				canvasGroup.blocksRaycasts = false;
 			}
 
-			if (p_fadeInTime == 0.0f)
+			if (p_fadeOutTime == 0.0f)
 			{
 				fadeActive = false;
 				canvasGroup.alpha = 0f;
@@ -120,14 +120,14 @@ public class CanvasGroupController : MonoBehaviour
 				canvasGroup.alpha = 1.0f;
 				fadeActive = true;
 				fadeState = FadeState.Out;
-				fadeTimer.StartTimerBySeconds(p_fadeInTime);
+				fadeTimer.StartTimerBySeconds(p_fadeOutTime);
 			}
 		}
 		else
 		{
 			fadeActive = true;
 			fadeState = FadeState.Out;
-			fadeTimer.StartTimerBySeconds(p_fadeInTime);
+			fadeTimer.StartTimerBySeconds(p_fadeOutTime);
 			OnByDefault = false;
 		}
 	}
